@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class FadeOut : MonoBehaviour
+{
+
+    private float alphaLevel = 1;
+    private float rotateSpeed = 50.0f;
+    private Vector3 baseRotation;
+    private float timeSinceExplosion;
+
+    // Use this for initialization
+    void Start()
+    {
+
+        // The int overload excludes the max, so each axis gets -1 or 0.
+        baseRotation = new Vector3(Random.Range(-1, 1), Random.Range(-1, 1), Random.Range(-1, 1));
+        timeSinceExplosion = Time.time;
+    }
+
+    void FixedUpdate()
+    {
+
+        transform.RotateAround(transform.position, baseRotation, rotateSpeed * Time.deltaTime);
+
+        timeSinceExplosion = Time.time - timeSinceExplosion;
+
+        if (timeSinceExplosion > 1)
+        {
+            // Once fading starts, about 100 steps pass before removal.
+            alphaLevel -= 0.01f;
+            if (alphaLevel < 0)
+            {
+                //destroy the upper level parent
+                GameObject left = (gameObject.transform.parent.transform.parent).gameObject;
+                if (left != null)
+                {
+                    Destroy(left);
+                }
+            }
+        }
+    }
+}
