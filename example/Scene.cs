@@ -343,7 +343,7 @@ public static partial class Scene
         {
             Btn("GameButtonPurchaseCoins_" + letters[i], store.transform, 0f, 400f - 180f * i, "COINS " + letters[i]);
         }
-        Btn("GameCoinPurchaseCloseButton", c, 420f, 700f, "X");
+        Btn("GameCoinPurchaseCloseButton", store.transform, 420f, 650f, "X");
         GameObject noConnection = Ui("NoConnectionUI", c, 0f, 0f, 800f, 400f, false);
         Label("NoConnectionText", noConnection.transform, "NO CONNECTION");
         Btn("NoConnectionCloseButton", noConnection.transform, 0f, -120f, "CLOSE");

@@ -38,8 +38,8 @@ public class GameCenterLoader : MonoBehaviour
         // Unsubscribing makes each handler run only once.
         CloudOnce.Cloud.OnInitializeComplete -= CloudOnceInitializeComplete;
         Debug.Log("CloudOnce Initialize Complete.  Loading Data.");
-        CloudOnce.Cloud.Storage.Load();
         CloudOnce.Cloud.OnCloudLoadComplete += CloudOnceLoadComplete;
+        CloudOnce.Cloud.Storage.Load();
     }
 
     public void CloudOnceLoadComplete(bool result)

@@ -10,13 +10,32 @@ namespace UnityEngine
     {
         private static int nextId = 1;
         private string objectName = "";
-        private readonly int instanceId = nextId++;
+        private int instanceId = nextId++;
         internal bool destroyed;
 
+        // A component's name is its GameObject's, as in Unity.
         public string name
         {
-            get { return objectName; }
-            set { objectName = value ?? ""; }
+            get { return this is Component c && c.owner != null ? c.owner.name : objectName; }
+            set
+            {
+                if (this is Component c && c.owner != null)
+                {
+                    c.owner.name = value;
+                }
+                else
+                {
+                    objectName = value ?? "";
+                }
+            }
+        }
+
+        private T Copy<T>() where T : Object
+        {
+            var copy = (T)MemberwiseClone();
+            copy.instanceId = nextId++;
+            copy.destroyed = false;
+            return copy;
         }
 
         public int GetInstanceID()
@@ -160,8 +179,7 @@ namespace UnityEngine
             GameObject sourceGo = original as GameObject ?? (original as Component)?.gameObject;
             if (sourceGo == null)
             {
-                Object copy = (Object)original.MemberwiseClone();
-                copy.destroyed = false;
+                Object copy = original.Copy<Object>();
                 copy.AfterClone();
                 copy.name = original.name + "(Clone)";
                 return copy;
@@ -198,8 +216,7 @@ namespace UnityEngine
 
         private static GameObject CloneHierarchy(GameObject source, Dictionary<Object, Object> map)
         {
-            GameObject copy = (GameObject)source.MemberwiseClone();
-            copy.destroyed = false;
+            GameObject copy = source.Copy<GameObject>();
             copy.isAsset = false;
             copy.components = new List<Component>();
             map[source] = copy;
@@ -209,7 +226,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Component cc = (Component)c.MemberwiseClone();
+                Component cc = c.Copy<Component>();
                 cc.owner = copy;
                 cc.ResetLifecycle();
                 copy.components.Add(cc);
