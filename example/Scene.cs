@@ -214,7 +214,7 @@ public static partial class Scene
         boxRb.isKinematic = true;
         boxRb.useGravity = false;
         deathBox = Add<DeathBox>(box);
-        deathBox.moveModifier = 0.01f;
+        deathBox.moveModifier = 0.005f;
         deathBox.startDelay = 1f;
         deathBox.mainCamera = cam;
         deathBox.gameController = gameControllerObject;

@@ -22,9 +22,7 @@ public class FadeOut : MonoBehaviour
 
         transform.RotateAround(transform.position, baseRotation, rotateSpeed * Time.deltaTime);
 
-        timeSinceExplosion = Time.time - timeSinceExplosion;
-
-        if (timeSinceExplosion > 1)
+        if (Time.time - timeSinceExplosion > 1)
         {
             // Once fading starts, about 100 steps pass before removal.
             alphaLevel -= 0.01f;

@@ -1075,6 +1075,8 @@ public class GameController : MonoBehaviour
 		TC.NewRocket();
 
     mainCanvas.SetActive(true);
+    GameObject.Find("LeftButton").GetComponent<ThrustControl>().NewRocket();
+    GameObject.Find("RightButton").GetComponent<ThrustControl>().NewRocket();
   }
 
 
@@ -1391,9 +1393,8 @@ public class GameController : MonoBehaviour
 
       if (coinContinueCount > 0)
       {
-        // Continue with coins costs 50, but the button is turned back on only at 100 coins or
-        // more.
-        if(MetaPlayerVaribles.metaCoins >= 100){
+        // Continue with coins costs 50, so the button is turned back on at 50 coins or more.
+        if(MetaPlayerVaribles.metaCoins >= 50){
           EnableContinueWithCoins();
         }
       }
@@ -1827,10 +1828,9 @@ public class GameController : MonoBehaviour
   public void GameOver()
   {
     // During the 3 s of invulnerability only a death-box kill ends the run. killedByDeathbox is
-    // cleared here, so the next call needs a new kill.
+    // cleared once a continue has read it, or by the reset.
     if (!playerInvulnerable || killedByDeathbox)
     {
-      killedByDeathbox = false;
       Instantiate(rocketExplosion, playerRocketMaster.transform.position, playerRocketMaster.transform.rotation);
       SFXController.sfxManager.GetComponent<SFXController>().PlayExplosion();
       SFXController.sfxManager.GetComponent<SFXController>().StopUILowFuel();
@@ -2039,9 +2039,9 @@ public class GameController : MonoBehaviour
       DeathBox deathBoxScript = (DeathBox)deathBox.GetComponent(typeof(DeathBox));
       deathBoxScript.ResetGame();
 
-      // The death box's x is set from the camera's y. It is placed 5 units below the camera view
-      // before it starts again.
-      deathBox.transform.position = new Vector3(mainCamera.transform.position.y, mainCamera.transform.position.y - 5f, 0);
+      // The death box follows the camera's x. It is placed 5 units below the camera view before it
+      // starts again.
+      deathBox.transform.position = new Vector3(mainCamera.transform.position.x, mainCamera.transform.position.y - 5f, 0);
 
       deathBoxScript = (DeathBox)deathBox.GetComponent(typeof(DeathBox));
       deathBoxScript.StartGame();
@@ -2057,6 +2057,7 @@ public class GameController : MonoBehaviour
         playerRocketMaster.transform.eulerAngles = new Vector3(0, -90, 0);
         ClearExhaustParticles();
       }
+      killedByDeathbox = false;
 
       // Update game state for time restart
       countDownTick_01 = false;
@@ -2152,7 +2153,7 @@ public class GameController : MonoBehaviour
         DeathBox deathBoxScript = (DeathBox)deathBox.GetComponent(typeof(DeathBox));
         deathBoxScript.ResetGame();
 
-        deathBox.transform.position = new Vector3(mainCamera.transform.position.y, mainCamera.transform.position.y - 5f, 0);
+        deathBox.transform.position = new Vector3(mainCamera.transform.position.x, mainCamera.transform.position.y - 5f, 0);
 
         deathBoxScript = (DeathBox)deathBox.GetComponent(typeof(DeathBox));
         deathBoxScript.StartGame();
@@ -2167,6 +2168,7 @@ public class GameController : MonoBehaviour
           playerRocketMaster.transform.eulerAngles = new Vector3(0, -90, 0);
           ClearExhaustParticles();
         }
+        killedByDeathbox = false;
 
         // Update game state for time restart
         countDownTick_01 = false;
@@ -2291,6 +2293,7 @@ public class GameController : MonoBehaviour
   public void ResetGameState()
   {
     Debug.Log("Reset Game State");
+    killedByDeathbox = false;
     // The whole reset runs only while something is subscribed to RestartGame, so with no
     // subscribers nothing is reset.
     if (RestartGame != null)

@@ -797,6 +797,7 @@ public class PlayerController : MonoBehaviour
     public void Reset()
     {
         // RESETS THE SHIP AFTER GAME OVER (Bought with Gems OR NEW GAME)
+        shieldLevel = 0;
         shield.SetActive(false);
         invuln.SetActive(false);
         orbitTransition = false;
@@ -809,8 +810,9 @@ public class PlayerController : MonoBehaviour
         rocketRB.angularVelocity = Vector3.zero;
         orbitRingRadius = outerRingRadius;
         rocket.transform.localEulerAngles = new Vector3(baseEulerX, baseEulerY, baseEulerZ);
-        // rotationTotal_b and rotationTotal_c are not cleared here, unlike in ExitOrbit.
         rotationTotal = 0f;
+        rotationTotal_b = 0f;
+        rotationTotal_c = 0f;
         rotationPrevious = 0f;
         rotation_360_CountComplete = false;
         rotation_720_CountComplete = false;
