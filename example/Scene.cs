@@ -175,7 +175,7 @@ public static partial class Scene
     private static void BuildWorld(Prefabs prefabs)
     {
         // The main camera looks along +z at the play plane z = 0; its [0][0] and [0][1] are the star fields.
-        GameObject cam = Obj("Main Camera", null, "MainCamera");
+        GameObject cam = Obj("MainCamera", null, "MainCamera");
         mainCamera = Add<Camera>(cam);
         cam.transform.position = new Vector3(0f, 0f, -10f);
         GameObject stars = Obj("StarFields", cam.transform);
