@@ -305,7 +305,8 @@ public static partial class Scene
         GameObject resume = Ui("ResumeUI", c);
         Img("CountdownCircle", resume.transform, 0f, 0f, 300f, 300f).type = Image.Type.Filled;
         Label("CountdownText", resume.transform, "3");
-        Label("ResumeHeader", c, "RESUME IN", 0f, 300f);
+        Label("ResumeInText", resume.transform, "RESUME IN", 0f, 250f);
+        Img("ResumeHeader", c, 0f, 300f, 600f, 100f);
 
         // Game over: [3] is the ship stats group toggled by the debrief.
         GameObject over = Ui("GameOverUI", c, 0f, 0f, 1152f, 2048f);

@@ -1892,8 +1892,7 @@ public class GameController : MonoBehaviour
     yield return new WaitForSeconds(0.1f);
 
     Time.timeScale = 0f;
-    // Coins are judged against 50 here, but CoinPurchaseClose turns the button back on only at
-    // 100.
+    // Coins are judged against 50, the price of a continue, here and in CoinPurchaseClose.
     if (MetaPlayerVaribles.metaCoins < 50)
     {
       DisableContinueWithCoins();

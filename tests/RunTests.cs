@@ -16,10 +16,10 @@ public class RunTests
         get { return Scene.rocketMaster.GetComponent<PlayerController>(); }
     }
 
-    // A fresh install: the tutorial is switched off in the settings, then Play.
-    private static void Play(int seed = 1)
+    // A fresh install (or the given folder): the tutorial is switched off in the settings, then Play.
+    private static void Play(int seed = 1, string dataDir = null)
     {
-        TestScene.Start(null, 0f);
+        TestScene.Start(dataDir, 0f);
         TestScene.Run("seed " + seed, "wait 8", "click OptionsButton", "wait 0.1", "click TutorialEnableButton", "click OptionsMenuCloseButton", "wait 0.5", "click PlayButton");
     }
 
@@ -111,5 +111,196 @@ public class RunTests
         TestScene.Run("wait 0.5");
         Tap("TurnControlUI", new Vector3(500f, 800f, 0f));
         Assert.Equal(2, Count<BoltController>());
+    }
+
+    // From the outer ring, three moves in: mid, inner, then the crash into the planet.
+    private static void CrashIntoPlanet()
+    {
+        Until(() => PlayerController.inOrbit, 5f);
+        for (int i = 0; i < 3; i++)
+        {
+            Player.MoveInOrbit();
+        }
+    }
+
+    private static bool GameOverShown()
+    {
+        GameObject over = Commands.Named("GameOverUI");
+        return over.activeInHierarchy && Commands.Named("ContinueDialog").activeInHierarchy;
+    }
+
+    private static string SavedCoinsFolder(int coins)
+    {
+        TestScene.Start(null, 8f);
+        CloudOnce.CloudVariables.CoinValue = coins;
+        CloudOnce.Cloud.Storage.Save();
+        return EngineHost.DataDir;
+    }
+
+    [Fact]
+    public void FuelDrainsWarnsBelowAFifthAndRunsOutAfterThreeWarnings()
+    {
+        Play();
+        Until(() => PlayerController.inOrbit, 5f);
+        float before = Game.fuelBar.value;
+        TestScene.Run("wait 1");
+        Assert.Equal(before - 50 * 0.00075f, Game.fuelBar.value, 3);
+        Assert.Equal("FUEL", TestScene.TextOf("FuelBar_Label"));
+
+        SetField(Game, "currentFuelValue", 0.05f);
+        TestScene.Run("wait 0.1");
+        Assert.Equal("WARNING", TestScene.TextOf("FuelBar_Label"));
+        Object.Instantiate(Game.crystalPickup, Scene.rocketMaster.transform.position, Quaternion.identity);
+        TestScene.Run("wait 0.1");
+        Assert.Equal("FUEL", TestScene.TextOf("FuelBar_Label"));
+        Assert.True(Game.fuelBar.value > 0.2f);
+
+        SetField(Game, "currentFuelValue", 0.01f);
+        Assert.True(Until(() => Game.fuelBar.value == 0f, 1f));
+        TestScene.Run("wait 2.5");
+        Assert.False(GameOverShown());
+        Assert.True(Until(GameOverShown, 1.5f));
+    }
+
+    [Fact]
+    public void FuelDrainFollowsTheShipsFuelLevelAndConsumption()
+    {
+        string dir = SavedCoinsFolder(0);
+        CloudOnce.CloudVariables.rocket_FuelLevel = 5;
+        CloudOnce.Cloud.Storage.Save();
+        Play(1, dir);
+        Until(() => PlayerController.inOrbit, 5f);
+        float before = Game.fuelBar.value;
+        TestScene.Run("wait 1");
+        Assert.Equal(before - 50 * (((5 - 1) * 5 + 45 - 120) / -100000f), Game.fuelBar.value, 4);
+    }
+
+    [Fact]
+    public void CoinFliesToTheDisplayAndAShieldAbsorbsOneHit()
+    {
+        Play();
+        Until(() => PlayerController.inOrbit, 5f);
+        int coins = MetaPlayerVaribles.metaCoins - GameController.coinGameTotal;
+        Vector3 start = Scene.rocketMaster.transform.position;
+        GameObject coin = Object.Instantiate(Game.coinPickup, start, Quaternion.identity);
+        TestScene.Run("wait 1");
+        Assert.True(Vector3.Distance(coin.transform.position, start) > 1f);
+        TestScene.Run("wait 2");
+        Assert.True(coin == null);
+        Assert.True(GameController.coinGameTotal >= 1);
+        Assert.Equal(coins + GameController.coinGameTotal, MetaPlayerVaribles.metaCoins);
+
+        Object.Instantiate(Game.shieldPickup, Scene.rocketMaster.transform.position, Quaternion.identity);
+        TestScene.Run("wait 0.1");
+        Assert.Equal(1, PlayerController.shieldLevel);
+        Assert.True(Scene.rocketMaster.transform.GetChild(0).GetChild(0).gameObject.activeSelf);
+        Object.Instantiate(Game.VolcanicHazard, Scene.rocketMaster.transform.position, Quaternion.identity);
+        TestScene.Run("wait 0.3");
+        Assert.Equal(0, PlayerController.shieldLevel);
+        Assert.False(Scene.rocketMaster.transform.GetChild(0).GetChild(0).gameObject.activeSelf);
+        Assert.False(GameOverShown());
+    }
+
+    [Fact]
+    public void MovingInFromTheInnerRingCrashesAfterTheGraceAndMovingOutFromTheOuterEjects()
+    {
+        Play();
+        Until(() => PlayerController.inOrbit, 5f);
+        Player.MoveOutOrbit();
+        Assert.True(PlayerController.orbitTransition);
+        Assert.Equal(2.03f, PlayerController.orbitRingRadius);
+
+        Play();
+        CrashIntoPlanet();
+        Assert.Equal(0.9f, PlayerController.orbitRingRadius);
+        TestScene.Run("wait 0.2");
+        Assert.False(GameOverShown());
+        Assert.True(Until(GameOverShown, 0.5f));
+    }
+
+    [Fact]
+    public void EjectLeavesOrbitOnlyAtTheExitWindow()
+    {
+        Play();
+        Until(() => PlayerController.inOrbit, 5f);
+        Player.EjectOrbit();
+        Transform planet = PlayerController.center;
+        Assert.True(Until(() => !PlayerController.inOrbit, 5f));
+        Vector3 offset = Scene.rocketMaster.transform.position - planet.position;
+        Vector3 bearing = Quaternion.LookRotation(-offset).eulerAngles;
+        bool forward = bearing.y >= 260f && bearing.y <= 280f;
+        bool backward = bearing.y >= 80f && bearing.y <= 100f;
+        Assert.True((forward || backward) && bearing.x <= 10f, bearing.ToString());
+    }
+
+    [Fact]
+    public void GameOverOffersOneContinueWithCoinsThenTheTitleWithTheBest()
+    {
+        Play(1, SavedCoinsFolder(60));
+        CrashIntoPlanet();
+        Assert.True(Until(GameOverShown, 1f));
+        Assert.True(Commands.Named("ContinuePurchaseCoins").GetComponent<UnityEngine.UI.Button>().interactable);
+
+        TestScene.Run("click ContinuePurchaseCoins");
+        Assert.Equal(10, MetaPlayerVaribles.metaCoins);
+        Assert.Equal("RESUME IN", TestScene.TextOf("ResumeInText"));
+        TestScene.Run("wait 3.5");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Commands.Named("GameOverUI").activeInHierarchy);
+        Assert.True(Scene.rocketMaster.transform.GetChild(0).GetChild(2).gameObject.activeSelf);
+
+        TestScene.Run("wait 3");
+        CrashIntoPlanet();
+        Assert.True(Until(GameOverShown, 1f));
+        Assert.False(Commands.Named("ContinuePurchaseCoins").GetComponent<UnityEngine.UI.Button>().interactable);
+        TestScene.Run("wait 9");
+        Assert.Contains("PlayButton", Commands.Buttons());
+        Assert.Equal("1", TestScene.TextOf("HighScoreText"));
+        Assert.Equal(1, CloudOnce.CloudVariables.HighScore);
+    }
+
+    [Fact]
+    public void VideoContinueWaitsForTheAdAndNotReadyOpensTheNoConnectionDialog()
+    {
+        UnityEngine.Advertisements.Advertisement.ResetTestState();
+        UnityEngine.Advertisements.Advertisement.SimulateNotReady = true;
+        try
+        {
+            Play();
+            CrashIntoPlanet();
+            Until(GameOverShown, 1f);
+            TestScene.Run("click ContinuePurchaseVideo");
+            Assert.True(Commands.Named("NoConnectionUI").activeInHierarchy);
+            TestScene.Run("wait 6", "click NoConnectionCloseButton");
+            Assert.True(GameOverShown());
+
+            UnityEngine.Advertisements.Advertisement.SimulateNotReady = false;
+            TestScene.Run("click ContinuePurchaseVideo", "wait 0.1");
+            Assert.Equal("RESUME IN", TestScene.TextOf("ResumeInText"));
+            Assert.False(Commands.Named("ContinuePurchaseVideo").GetComponent<UnityEngine.UI.Button>().interactable);
+        }
+        finally
+        {
+            UnityEngine.Advertisements.Advertisement.ResetTestState();
+        }
+    }
+
+    [Fact]
+    public void PauseStopsTimeAndClosingCountsThreeTwoOneOnUnscaledTime()
+    {
+        Play();
+        Until(() => PlayerController.inOrbit, 5f);
+        TestScene.Run("click PauseButton", "wait 0.1");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Commands.Named("OptionsMenu").activeInHierarchy);
+        Vector3 paused = Scene.rocketMaster.transform.position;
+
+        TestScene.Run("click OptionsMenuCloseButton", "wait 1.2");
+        Assert.Equal("RESUME IN", TestScene.TextOf("ResumeInText"));
+        Assert.Equal("2", TestScene.TextOf("CountdownText"));
+        Assert.Equal(paused, Scene.rocketMaster.transform.position);
+        TestScene.Run("wait 2.5");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.NotEqual(paused, Scene.rocketMaster.transform.position);
     }
 }

@@ -40,7 +40,14 @@ namespace UnityEngine
 
         public Transform transform
         {
-            get { return (Transform)components[0]; }
+            get
+            {
+                if (destroyed)
+                {
+                    throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+                }
+                return (Transform)components[0];
+            }
         }
 
         public GameObject gameObject

@@ -492,4 +492,11 @@ namespace UnityEngine
         {
         }
     }
+
+    public class MissingReferenceException : System.Exception
+    {
+        public MissingReferenceException(string message) : base(message)
+        {
+        }
+    }
 }
