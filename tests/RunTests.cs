@@ -303,4 +303,65 @@ public class RunTests
         Assert.Equal(1f, Time.timeScale);
         Assert.NotEqual(paused, Scene.rocketMaster.transform.position);
     }
+
+    // Leaves the orbited planet by the eject button and waits for the next orbit.
+    private static bool Hop()
+    {
+        TestScene.Run("click EjectButton");
+        return Until(() => !PlayerController.inOrbit, 6f) && Until(() => PlayerController.inOrbit, 6f);
+    }
+
+    private static string OrbitedBody()
+    {
+        return PlayerController.center.GetChild(1).tag;
+    }
+
+    private static int CountTagged(string tag)
+    {
+        return GameObject.FindGameObjectsWithTag(tag).Length;
+    }
+
+    [Fact]
+    public void HazardPlanetsComeEveryFewPlanetsAndBlackHolesPullInwardEachSecond()
+    {
+        Play(10);
+        Until(() => PlayerController.inOrbit, 5f);
+        for (int i = 1; i < 4; i++)
+        {
+            Assert.Equal("RootPlanet", OrbitedBody());
+            Assert.True(Hop());
+        }
+        Assert.Equal("BlackHole", OrbitedBody());
+        Assert.Equal(2.03f, PlayerController.orbitRingRadius);
+        TestScene.Run("wait 1.1");
+        Assert.Equal(1.73f, PlayerController.orbitRingRadius);
+
+        Assert.True(Hop());
+        Assert.True(Hop());
+        Assert.Equal("Volcanic", OrbitedBody());
+        int hazards = CountTagged("Hazard");
+        Assert.True(Until(() => CountTagged("Hazard") > hazards, 4.2f));
+    }
+
+    [Fact]
+    public void TheDeathBoxEndsTheRunInOrbitAndAContinueAfterItsKillInFlightStopsTheShip()
+    {
+        Play();
+        Until(() => PlayerController.inOrbit, 5f);
+        Assert.True(Until(GameOverShown, 40f));
+        Assert.True(GameController.killedByDeathbox);
+
+        Play(1, SavedCoinsFolder(60));
+        Until(() => PlayerController.inOrbit, 5f);
+        TestScene.Run("click EjectButton");
+        Until(() => !PlayerController.inOrbit, 5f);
+        TestScene.Run("wait 0.5");
+        Scene.deathBox.transform.position = Scene.rocketMaster.transform.position;
+        Assert.True(Until(GameOverShown, 1f));
+        TestScene.Run("click ContinuePurchaseCoins");
+        Assert.False(GameController.killedByDeathbox);
+        Assert.Equal(Vector3.zero, Scene.rocketMaster.GetComponent<Rigidbody>().velocity);
+        Assert.Equal(new Vector3(0f, 270f, 0f), Scene.rocketMaster.transform.eulerAngles);
+        Assert.Equal(Camera.main.transform.position.x, Scene.deathBox.transform.position.x, 3);
+    }
 }
