@@ -129,10 +129,11 @@ public class RunTests
         return over.activeInHierarchy && Commands.Named("ContinueDialog").activeInHierarchy;
     }
 
-    private static string SavedCoinsFolder(int coins)
+    private static string SavedCoinsFolder(int coins, int best = 0)
     {
         TestScene.Start(null, 8f);
         CloudOnce.CloudVariables.CoinValue = coins;
+        CloudOnce.CloudVariables.HighScore = best;
         CloudOnce.Cloud.Storage.Save();
         return EngineHost.DataDir;
     }
@@ -236,6 +237,7 @@ public class RunTests
     [Fact]
     public void GameOverOffersOneContinueWithCoinsThenTheTitleWithTheBest()
     {
+        GooglePlayGames.PlayGamesPlatform.ResetTestState();
         Play(1, SavedCoinsFolder(60));
         CrashIntoPlanet();
         Assert.True(Until(GameOverShown, 1f));
@@ -257,6 +259,7 @@ public class RunTests
         Assert.Contains("PlayButton", Commands.Buttons());
         Assert.Equal("1", TestScene.TextOf("HighScoreText"));
         Assert.Equal(1, CloudOnce.CloudVariables.HighScore);
+        Assert.Contains(GooglePlayGames.PlayGamesPlatform.ReportedScores, r => r.Value == 1);
     }
 
     [Fact]
@@ -363,5 +366,73 @@ public class RunTests
         Assert.Equal(Vector3.zero, Scene.rocketMaster.GetComponent<Rigidbody>().velocity);
         Assert.Equal(new Vector3(0f, 270f, 0f), Scene.rocketMaster.transform.eulerAngles);
         Assert.Equal(Camera.main.transform.position.x, Scene.deathBox.transform.position.x, 3);
+    }
+
+    [Fact]
+    public void RestartClearsTheLapTotalsAndTheShield()
+    {
+        Play();
+        Until(() => PlayerController.inOrbit, 5f);
+        TestScene.Run("wait 3");
+        Assert.True(Field<float>(Player, "rotationTotal_b") > 0f);
+        Object.Instantiate(Game.shieldPickup, Scene.rocketMaster.transform.position, Quaternion.identity);
+        TestScene.Run("wait 0.1");
+        Assert.Equal(1, PlayerController.shieldLevel);
+        CrashIntoPlanet();
+        Until(GameOverShown, 1f);
+
+        TestScene.Run("click ButtonRestart");
+        Assert.Equal(0f, Field<float>(Player, "rotationTotal_b"));
+        Assert.Equal(0f, Field<float>(Player, "rotationTotal_c"));
+        Assert.Equal(0, PlayerController.shieldLevel);
+    }
+
+    [Fact]
+    public void BestScoreIsSavedAndReportedOnlyWhenHigher()
+    {
+        GooglePlayGames.PlayGamesPlatform.ResetTestState();
+        Play(1, SavedCoinsFolder(0, 5));
+        CrashIntoPlanet();
+        Until(GameOverShown, 1f);
+        TestScene.Run("click ButtonRestart");
+        Assert.Equal(5, CloudOnce.CloudVariables.HighScore);
+        Assert.Equal("5", TestScene.TextOf("HighScoreText"));
+        Assert.Empty(GooglePlayGames.PlayGamesPlatform.ReportedScores);
+    }
+
+    [Fact]
+    public void ClosingTheStoreAtGameOverTurnsTheCoinContinueBackOnFromFiftyCoins()
+    {
+        Play(1, SavedCoinsFolder(40));
+        CrashIntoPlanet();
+        Until(GameOverShown, 1f);
+        UnityEngine.UI.Button coins = Commands.Named("ContinuePurchaseCoins").GetComponent<UnityEngine.UI.Button>();
+        Assert.False(coins.interactable);
+        TestScene.Run("click GameAddCoinsButton");
+        MetaPlayerVaribles.metaCoins = 60;
+        TestScene.Run("click GameCoinPurchaseCloseButton");
+        Assert.True(coins.interactable);
+    }
+
+    [Fact]
+    public void TurnButtonsTurnTheShipSwappedInAtLaunch()
+    {
+        string dir = SavedCoinsFolder(0);
+        PlayerPrefs.SetString("CurrentShip", "N_Fighter");
+        PlayerPrefs.Save();
+        Play(1, dir);
+        Until(() => PlayerController.inOrbit, 5f);
+        TestScene.Run("click EjectButton");
+        Until(() => !PlayerController.inOrbit, 5f);
+        Transform ship = Scene.rocketMaster.transform.GetChild(0);
+        Assert.Equal("N_Fighter(Clone)", ship.name);
+        float heading = Scene.rocketMaster.transform.eulerAngles.x;
+        float tilt = ship.localEulerAngles.y;
+
+        TestScene.Run("down RightButton 0 0", "wait 0.3");
+        Assert.NotEqual(heading, Scene.rocketMaster.transform.eulerAngles.x, 0);
+        Assert.NotEqual(tilt, ship.localEulerAngles.y, 0);
+        TestScene.Run("up RightButton 0 0");
+        Assert.DoesNotContain(EngineHost.LogLines, line => line.StartsWith("Exception"));
     }
 }
