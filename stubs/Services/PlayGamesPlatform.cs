@@ -17,7 +17,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames
 {
-    public class PlayGamesPlatform : ISocialPlatform
+    public class PlayGamesPlatform : UnityEngine.SocialPlatforms.Local
     {
         private static PlayGamesPlatform instance;
 
@@ -78,26 +78,6 @@ namespace GooglePlayGames
         {
             Social.Active = Instance;
             return Instance;
-        }
-
-        public ILocalUser localUser
-        {
-            get { return SocialService.User; }
-        }
-
-        public void ReportScore(long score, string board, System.Action<bool> callback)
-        {
-            SocialService.ReportScore(score, board, callback);
-        }
-
-        public void ReportProgress(string achievementID, double progress, System.Action<bool> callback)
-        {
-            SocialService.ReportProgress(achievementID, progress, callback);
-        }
-
-        public void LoadScores(string leaderboardID, System.Action<IScore[]> callback)
-        {
-            SocialService.LoadScores(leaderboardID, callback);
         }
 
         public void ShowLeaderboardUI(string leaderboardId)
