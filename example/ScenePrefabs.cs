@@ -129,7 +129,9 @@ public static partial class Scene
         Prefab(p.hazard);
 
         p.playerBolt = Bolt("PlayerBolt", "PlayerBolt", p);
-        p.enemyBolt = Bolt("EnemyBolt", "EnemyBolt", p);
+        // A fighter's bolt finds its owner by a collider named "Enemy…" within 0.2 of it, so its
+        // own name must not start with "Enemy".
+        p.enemyBolt = Bolt("FighterBolt", "EnemyBolt", p);
 
         // Planet bodies, loaded by name: the tagged collider sits on the body root.
         foreach (string name in BodyNames)
@@ -232,6 +234,17 @@ public static partial class Scene
         s.explosionRing_02 = Obj("ExplosionRing_02", station.transform).transform;
         s.explosionRing_03 = Obj("ExplosionRing_03", station.transform).transform;
         s.explosionRing_04 = Obj("ExplosionRing_04", station.transform).transform;
+
+        // The station's fighter, outside the station's trigger and inside the planet's, so it
+        // enters the planet's orbit as it launches.
+        GameObject fighter = Obj("EnemyFighter", master.transform, "Enemy");
+        fighter.transform.localPosition = new Vector3(1.1f, 1.1f, 0f);
+        Trigger<SphereCollider>(fighter).radius = 0.25f;
+        Body(fighter, false, 0.5f);
+        Add<MeshRenderer>(Obj("FighterModel", fighter.transform));
+        EnemyBehavior enemy = Add<EnemyBehavior>(fighter);
+        enemy.enemyExplosion = p.effect;
+        enemy.shot = p.enemyBolt;
         return master;
     }
 
