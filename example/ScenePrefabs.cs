@@ -260,8 +260,12 @@ public static partial class Scene
     }
 
     // The Crabship: [0] force field holding the body [0][0] (DeflectShot, three damage stages),
-    // [1]..[6] leg pivots, each [k][0] femur and [k][0][0] blade with its "ProjectileHit" collider
-    // and three damage stages.
+    // [1]..[6] leg pivots, each [k][0] femur and [k][0][0] blade with its "ProjectileHit" collider,
+    // a deflecting edge and three damage stages. The boss spawns turned (90, 180, 0), so its local
+    // z runs down the screen and its local x is mirrored: the top tier sits highest, the left legs
+    // on the left, and the blades reach 1 to 1.2 to either side of the body, where bolts from below
+    // hit them (their projectiles drop from there and outward). A closed bottom blade folds in
+    // behind the body.
     private static GameObject CrabBoss(Prefabs p)
     {
         GameObject boss = Obj("Ship_Boss");
@@ -269,7 +273,7 @@ public static partial class Scene
         Add<ForceField3Y3>(field);
         GameObject body = Obj("Ship_Boss_Body", field.transform, "DeflectShot");
         Add<MeshRenderer>(body);
-        Trigger<SphereCollider>(body).radius = 1.2f;
+        Trigger<SphereCollider>(body).radius = 0.5f;
         for (int i = 0; i < 3; i++)
         {
             Particles("Ship_Boss_BodyDamage_" + i, body.transform);
@@ -277,15 +281,18 @@ public static partial class Scene
         string[] legs = { "TopL", "TopR", "MidL", "MidR", "BotL", "BotR" };
         for (int k = 0; k < legs.Length; k++)
         {
+            float side = k % 2 == 0 ? 1f : -1f;
             GameObject pivot = Obj("Leg" + legs[k], boss.transform);
-            pivot.transform.localPosition = new Vector3(k % 2 == 0 ? -1.2f : 1.2f, 0f, 0.8f - 0.8f * (k / 2));
+            pivot.transform.localPosition = new Vector3(0.5f * side, 0f, -0.6f + 0.6f * (k / 2));
             GameObject femur = Obj("Femur" + legs[k], pivot.transform);
             Add<MeshRenderer>(femur);
             GameObject blade = Obj("Blade" + legs[k], femur.transform);
-            blade.transform.localPosition = new Vector3(k % 2 == 0 ? -0.8f : 0.8f, 0f, 0f);
+            blade.transform.localPosition = new Vector3(0.7f * side, 0f, 0f);
             Add<MeshRenderer>(blade);
-            Trigger<SphereCollider>(Obj("ProjectileHit", blade.transform, "BossArm")).radius = 0.35f;
-            Trigger<SphereCollider>(Obj("BladeShell" + legs[k], blade.transform, "BossArm")).radius = 0.2f;
+            Trigger<SphereCollider>(Obj("ProjectileHit", blade.transform, "BossArm")).radius = 0.45f;
+            GameObject edge = Obj("BladeEdge" + legs[k], blade.transform, "BossArm");
+            edge.transform.localPosition = new Vector3(0.6f * side, 0f, 0f);
+            Trigger<SphereCollider>(edge).radius = 0.12f;
             for (int i = 0; i < 3; i++)
             {
                 Particles("Blade" + legs[k] + "_Damage_" + i, blade.transform);
@@ -293,9 +300,9 @@ public static partial class Scene
         }
         BossController c = Add<BossController>(boss);
         c.legSpeed = 1f;
-        c.openDelay = 1f;
+        c.openDelay = 0.5f;
         c.closeDelay = 1f;
-        c.fireDelay = 0.5f;
+        c.fireDelay = 1f;
         c.bodyExplosion = p.effect;
         c.legExplosion = p.effect;
         c.legExplosion_minor = p.effect;
@@ -308,8 +315,9 @@ public static partial class Scene
         for (int i = 0; i < 8; i++)
         {
             GameObject shot = Obj("BossProjectile_" + i, null, "BossProjectile");
-            Trigger<SphereCollider>(shot).radius = 0.25f;
-            Body(shot, true, 0.5f).mass = 1f;
+            // Nothing moves the projectiles but their Rigidbody: they fall toward the rocket.
+            Trigger<SphereCollider>(shot).radius = 0.08f;
+            Body(shot, true, 1f);
             PickupController pc = Add<PickupController>(shot);
             pc.hazardExplosion = p.effect;
             pc.rewardCoin = p.coin;
@@ -340,7 +348,7 @@ public static partial class Scene
         c.laserExplosion = p.effect;
         c.projectileList = new[] { p.cow };
         c.slider_UFOHealth = slider;
-        c.baseUFOHealth = 25f;
+        c.baseUFOHealth = 12f;
         c.invulnPop = Particles("UFOInvulnPop", ufo.transform);
         c.spinLoop = Particles("UFOSpinLoop", ufo.transform);
         c.versionText = Label("UFOVersion", canvas.transform, "");
