@@ -270,7 +270,7 @@ public static partial class Scene
     {
         GameObject boss = Obj("Ship_Boss");
         GameObject field = Obj("Ship_Boss_Field", boss.transform);
-        Add<ForceField3Y3>(field);
+        Add<ForceField3Y3>(field).effectOn = true;
         GameObject body = Obj("Ship_Boss_Body", field.transform, "DeflectShot");
         Add<MeshRenderer>(body);
         Trigger<SphereCollider>(body).radius = 0.5f;
