@@ -783,12 +783,12 @@ public class DailyQuestController : MonoBehaviour
 		// picks are saved, so yesterday's progress cannot carry into today.
 		ResetDayProgress();
 
-		// Random.Range with ints excludes the upper bound, so slot 0 gets 0–10, slot 1 gets 11–20
-		// and slot 2 gets 21–27. The ranges do not overlap, so no quest number can sit in two
-		// slots, and 27 stays inside the 28-entry arrays.
-		dailyQuestNumber[0] = Random.Range(0, 11);
-		dailyQuestNumber[1] = Random.Range(11, 21);
-		dailyQuestNumber[2] = Random.Range(21, 28);
+		// Random.Range with ints excludes the upper bound, so each slot draws from its reward
+		// tier: slot 0 gets 0–9, slot 1 gets 10–19 and slot 2 gets 20–27. The ranges do not
+		// overlap, so no quest number can sit in two slots, and 27 stays inside the 28-entry arrays.
+		dailyQuestNumber[0] = Random.Range(0, 10);
+		dailyQuestNumber[1] = Random.Range(10, 20);
+		dailyQuestNumber[2] = Random.Range(20, 28);
 		
 		DataManagementScript.DMS_Instance.SetKeychainValue("DailyQuestNumber00", dailyQuestNumber[0].ToString());
 		DataManagementScript.DMS_Instance.SetKeychainValue("DailyQuestNumber01", dailyQuestNumber[1].ToString());

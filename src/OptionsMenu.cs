@@ -141,11 +141,10 @@ public class OptionsMenu : MonoBehaviour {
 	void CloseCredits(){
 		SFXController.sfxManager.GetComponent<SFXController>().PlayUIButtonClick();
 		settingsHeaderText.text = "SETTINGS";
-		// The tutorial toggle is not reactivated here, so it stays hidden after viewing credits
-		// until the menu is disabled and enabled again.
 		masterVolume.gameObject.SetActive(true);
 		musicVolume.gameObject.SetActive(true);
 		sfxVolume.gameObject.SetActive(true);
+		tutorialEnable.gameObject.SetActive(true);
 		OptionsMenuCloseButton.SetActive(true);
 		OptionsMenuCreditsButton.SetActive(true);
 		OptionsMenuCreditsCloseButton.SetActive(false);
