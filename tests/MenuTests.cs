@@ -29,6 +29,14 @@ internal static class Menus
             TestScene.Run("down OrbitControlUI 576 1024", "up OrbitControlUI 576 1024", "wait 0.5");
         }
         TestScene.Run("wait 1");
+        Assert.True(Commands.Named("GameOverUI").activeInHierarchy);
+    }
+
+    // Lets the continue countdown run out: the run resets and the title screen returns.
+    public static void EndRun()
+    {
+        TestScene.Run("wait 7.5");
+        Assert.True(Commands.Named("PlayButton").activeInHierarchy);
     }
 
     // The cloud values as the last Cloud.Storage.Save() wrote them.
