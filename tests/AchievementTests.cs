@@ -54,11 +54,13 @@ public class AchievementTests
     }
 
     [Fact]
-    public void BossKillsTowardAchievement16AddUpAcrossLaunches()
+    public void BossKillsTowardAchievement16AddUpAcrossRunsAndLaunches()
     {
         PlayGamesPlatform.ResetTestState();
         Menus.Title(1);
         AchievementController.Instance.DestroyObject("EnemyBoss");
+        Menus.CrashRun();
+        Menus.EndRun();
         AchievementController.Instance.DestroyObject("EnemyBoss");
         Assert.Equal(40, PlayGamesPlatform.ReportedProgress["ACHIEVEMENT_16_ID"]);
         Assert.Equal(2, CloudOnce.CloudVariables.achievement16Progress);

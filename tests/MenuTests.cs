@@ -119,6 +119,8 @@ public class MenuTests
         CloudOnce.CloudVariables.N_Fighter_TurnLevel = 4;
         TestScene.Restart(0f);
         Menus.ToTitle(1);
+        Assert.Equal("N_Fighter(Clone)", Scene.rocketMaster.transform.GetChild(0).name);
+        Assert.Equal(4, GlobalShipStats.shipTurnLevel);
         Menus.CrashRun();
 
         Assert.Equal("Tiger Fighter", TestScene.TextOf("ShipStatName"));
