@@ -128,7 +128,7 @@ public class MenuTests
         Assert.Equal("1/5", TestScene.TextOf("ShipStatVelocity"));
         TestScene.Run("click ButtonRestart", "click ShipButton");
         Assert.True(Commands.Named("ShipSelectUI").activeInHierarchy);
-        Assert.False(Commands.Named("Main Camera").activeSelf);
+        Assert.False(Scene.mainCamera.gameObject.activeSelf);
         Assert.Equal("0", TestScene.TextOf("ShipSelectCoinText"));
     }
 
