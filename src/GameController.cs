@@ -1487,6 +1487,7 @@ public class GameController : MonoBehaviour
   private void RestartButtonClicked()
   {
     SFXController.sfxManager.GetComponent<SFXController>().PlayUIButtonClick();
+    continueGame = false;
     continueDialog.SetActive(true);
     noContinueUI.SetActive(false);
     gameOverUI.SetActive(false);

@@ -435,4 +435,16 @@ public class RunTests
         TestScene.Run("up RightButton 0 0");
         Assert.DoesNotContain(EngineHost.LogLines, line => line.StartsWith("Exception"));
     }
+
+    [Fact]
+    public void RestartEndsTheContinueCountdownSoTheNextRunIsNotResetAgain()
+    {
+        Play();
+        CrashIntoPlanet();
+        Until(GameOverShown, 1f);
+        TestScene.Run("click ButtonRestart", "wait 0.5", "click PlayButton", "wait 7");
+        Assert.True(Scene.rocketMaster.activeSelf);
+        Assert.True(GameController.gameStarted);
+        Assert.True(PlayerController.inOrbit);
+    }
 }
