@@ -1064,8 +1064,8 @@ public class GameController : MonoBehaviour
     }
     
 
-    // DestroyImmediate is used so the old rocket is gone before PlayerController and
-    // NewThrustControl look for the new one.
+    // DestroyImmediate is used so the old rocket is gone before PlayerController, NewThrustControl
+    // and the ThrustControl turn buttons look for the new one.
     DestroyImmediate(rocket);
     rocket = newRocket;
     SwapShipStats(ship);
