@@ -7,23 +7,10 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public bool orthographic;
-        public float orthographicSize = 5f;
 
         public float aspect
         {
             get { return (float)Screen.width / Screen.height; }
-        }
-
-        public int pixelWidth
-        {
-            get { return Screen.width; }
-        }
-
-        public int pixelHeight
-        {
-            get { return Screen.height; }
         }
 
         public static Camera main
@@ -47,7 +34,7 @@ namespace UnityEngine
 
         private float HalfHeightAt(float depth)
         {
-            return orthographic ? orthographicSize : depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
         }
 
         public Vector3 WorldToViewportPoint(Vector3 position)
@@ -85,10 +72,6 @@ namespace UnityEngine
         public Ray ViewportPointToRay(Vector3 viewport)
         {
             Vector3 near = ViewportToWorldPoint(new Vector3(viewport.x, viewport.y, nearClipPlane));
-            if (orthographic)
-            {
-                return new Ray(near, transform.forward);
-            }
             return new Ray(near, near - transform.position);
         }
 

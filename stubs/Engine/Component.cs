@@ -112,32 +112,6 @@ namespace UnityEngine
             return co;
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var method = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)method.Invoke(this, null));
-        }
-
-        public void StopCoroutine(Coroutine co)
-        {
-            if (co != null)
-            {
-                co.finished = true;
-                coroutines.Remove(co);
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in coroutines.ToArray())
-            {
-                if (co.routine == routine)
-                {
-                    StopCoroutine(co);
-                }
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in coroutines)
@@ -145,22 +119,6 @@ namespace UnityEngine
                 co.finished = true;
             }
             coroutines.Clear();
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(InvokeLater(methodName, time));
-        }
-
-        private IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            EngineHost.SendMessage(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 
@@ -178,24 +136,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public class WaitForSecondsRealtime
-    {
-        internal float seconds;
-
-        public WaitForSecondsRealtime(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
@@ -203,7 +143,6 @@ namespace UnityEngine
         internal bool finished;
         internal int lastStepFrame = -1;
         private float resumeScaled = -1f;
-        private float resumeUnscaled = -1f;
         private Coroutine waitingFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -222,10 +161,6 @@ namespace UnityEngine
             {
                 return Time.time >= resumeScaled;
             }
-            if (resumeUnscaled >= 0f)
-            {
-                return Time.unscaledTime >= resumeUnscaled;
-            }
             return true;
         }
 
@@ -235,7 +170,6 @@ namespace UnityEngine
             lastStepFrame = Time.frameCount;
             waitingFor = null;
             resumeScaled = -1f;
-            resumeUnscaled = -1f;
             bool more;
             try
             {
@@ -256,10 +190,6 @@ namespace UnityEngine
             if (current is WaitForSeconds w)
             {
                 resumeScaled = Time.time + w.seconds;
-            }
-            else if (current is WaitForSecondsRealtime r)
-            {
-                resumeUnscaled = Time.unscaledTime + r.seconds;
             }
             else if (current is Coroutine c)
             {

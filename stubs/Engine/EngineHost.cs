@@ -565,21 +565,6 @@ namespace UnityEngine
             get { return EngineHost.unscaledDeltaTime; }
         }
 
-        public static float fixedTime
-        {
-            get { return EngineHost.fixedTime; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return EngineHost.unscaledTime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return EngineHost.scaledTime; }
-        }
-
         public static float fixedDeltaTime
         {
             get { return EngineHost.fixedDeltaTime; }

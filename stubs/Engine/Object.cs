@@ -148,28 +148,6 @@ namespace UnityEngine
             EngineHost.DestroyNow(obj);
         }
 
-        public static void DontDestroyOnLoad(Object obj)
-        {
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in EngineHost.SceneObjects())
-            {
-                if (go.activeInHierarchy)
-                {
-                    foreach (Component c in go.components)
-                    {
-                        if (c is T t && !c.destroyed)
-                        {
-                            return t;
-                        }
-                    }
-                }
-            }
-            return null;
-        }
-
         private static Object CloneObject(Object original, Vector3? position, Quaternion? rotation, Transform parent)
         {
             if (IsNull(original))
@@ -314,10 +292,5 @@ namespace UnityEngine
                 }
             }
         }
-    }
-
-    public enum HideFlags
-    {
-        None = 0
     }
 }

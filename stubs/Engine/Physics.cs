@@ -27,18 +27,6 @@ namespace UnityEngine
         internal Vector3 pendingVelocityChange;
         internal Vector3 pendingAcceleration;
 
-        public Vector3 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
-
-        public Quaternion rotation
-        {
-            get { return transform.rotation; }
-            set { transform.rotation = value; }
-        }
-
         public void AddForce(Vector3 force)
         {
             AddForce(force, ForceMode.Force);
@@ -283,11 +271,6 @@ namespace UnityEngine
         {
             get { return collider != null ? collider.transform : null; }
         }
-
-        public Rigidbody rigidbody
-        {
-            get { return collider != null ? collider.attachedRigidbody : null; }
-        }
     }
 
     public static class Physics
@@ -498,11 +481,6 @@ namespace UnityEngine
                 }
             }
             return result.ToArray();
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction)
-        {
-            return RaycastAll(new Ray(origin, direction));
         }
     }
 }

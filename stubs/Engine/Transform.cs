@@ -35,19 +35,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.parentTransform != null)
-                {
-                    t = t.parentTransform;
-                }
-                return t;
-            }
-        }
-
         public int childCount
         {
             get { return children.Count; }
@@ -60,55 +47,6 @@ namespace UnityEngine
                 throw new UnityException("Transform child out of bounds");
             }
             return children[index];
-        }
-
-        public Transform Find(string n)
-        {
-            foreach (Transform child in children)
-            {
-                if (child.name == n)
-                {
-                    return child;
-                }
-            }
-            return null;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentTransform == null)
-            {
-                return;
-            }
-            parentTransform.children.Remove(this);
-            parentTransform.children.Insert(Mathf.Clamp(index, 0, parentTransform.children.Count), this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue - 1);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform)
-            {
-                if (t == other)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         public void SetParent(Transform newParent)
@@ -236,19 +174,11 @@ namespace UnityEngine
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
-            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
         }
 
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
         }
 
         public Vector3 TransformPoint(Vector3 p)
@@ -262,31 +192,6 @@ namespace UnityEngine
             Vector3 s = lossyScale;
             Vector3 local = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
-        }
-
-        public Vector3 TransformDirection(Vector3 d)
-        {
-            return rotation * d;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 d)
-        {
-            return Quaternion.Inverse(rotation) * d;
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z), Space.Self);
         }
 
         public void Rotate(Vector3 eulers)
@@ -362,14 +267,6 @@ namespace UnityEngine
             if (dir.sqrMagnitude > 0f)
             {
                 rotation = Quaternion.LookRotation(dir, worldUp);
-            }
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in children.ToArray())
-            {
-                child.SetParent(null, true);
             }
         }
 
@@ -464,25 +361,6 @@ namespace UnityEngine
                 float h = sizeDelta.y + (anchorMaxValue.y - anchorMinValue.y) * size.y;
                 return new Rect(-pivot.x * w, -pivot.y * h, w, h);
             }
-        }
-
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-        {
-            Vector2 parentSize = ParentSize;
-            if (axis == Axis.Horizontal)
-            {
-                sizeDelta = new Vector2(size - (anchorMaxValue.x - anchorMinValue.x) * parentSize.x, sizeDelta.y);
-            }
-            else
-            {
-                sizeDelta = new Vector2(sizeDelta.x, size - (anchorMaxValue.y - anchorMinValue.y) * parentSize.y);
-            }
-        }
-
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1
         }
     }
 
