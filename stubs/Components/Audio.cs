@@ -27,9 +27,6 @@ namespace UnityEngine
 
         public bool loop;
 
-        // Kept only: nothing calls Play when the scene loads.
-        public bool playOnAwake = true;
-
         // What this source was last asked to play: the clip and volume of the last Play (its
         // `volume`) or PlayOneShot (the volumeScale passed, 1 when none was), counted together in
         // playCount; oneShotCount counts the PlayOneShot calls alone and stopCount the Stop calls.

@@ -66,11 +66,6 @@ namespace UnityEngine.Audio
             this.name = name;
         }
 
-        public AudioMixer audioMixer
-        {
-            get { return mixer; }
-        }
-
         // Makes this the mixer's current snapshot; the timeToReach seconds are only recorded.
         public void TransitionTo(float timeToReach)
         {

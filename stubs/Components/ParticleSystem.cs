@@ -43,11 +43,6 @@ namespace UnityEngine
             get { return playing; }
         }
 
-        public bool isEmitting
-        {
-            get { return emitting; }
-        }
-
         public void Play()
         {
             Play(true);

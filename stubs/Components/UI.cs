@@ -17,9 +17,6 @@ namespace UnityEngine.UI
             set { graphicColor = value; }
         }
 
-        // Whether the graphic takes pointer input. Kept only.
-        public bool raycastTarget = true;
-
         // A UI object's transform is a RectTransform.
         public RectTransform rectTransform
         {
@@ -79,12 +76,6 @@ namespace UnityEngine.UI
     {
         // Whether the control answers presses, true by default.
         public bool interactable = true;
-
-        // No CanvasGroup exists here, so this is `interactable`.
-        public virtual bool IsInteractable()
-        {
-            return interactable;
-        }
     }
 
     public class Button : Selectable
