@@ -112,28 +112,6 @@ namespace UnityEngine
 
         public Component AddComponent(System.Type type)
         {
-            if (type == typeof(RectTransform))
-            {
-                if (transform is RectTransform existing)
-                {
-                    return existing;
-                }
-                // Unity swaps the Transform for a RectTransform in place.
-                Transform old = transform;
-                var rt = new RectTransform();
-                rt.CopyPose(old);
-                rt.owner = this;
-                components[0] = rt;
-                if (rt.parentTransform != null)
-                {
-                    rt.parentTransform.children[rt.parentTransform.children.IndexOf(old)] = rt;
-                }
-                foreach (Transform child in rt.children)
-                {
-                    child.parentTransform = rt;
-                }
-                return rt;
-            }
             var c = (Component)System.Activator.CreateInstance(type, true);
             c.owner = this;
             components.Add(c);

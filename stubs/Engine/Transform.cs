@@ -20,15 +20,6 @@ namespace UnityEngine
         internal Quaternion localRot = Quaternion.identity;
         internal Vector3 localScl = Vector3.one;
 
-        internal void CopyPose(Transform other)
-        {
-            parentTransform = other.parentTransform;
-            children = other.children;
-            localPos = other.localPos;
-            localRot = other.localRot;
-            localScl = other.localScl;
-        }
-
         public Transform parent
         {
             get { return parentTransform; }
