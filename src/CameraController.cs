@@ -372,6 +372,7 @@ public class CameraController : MonoBehaviour {
 		// view calls SetTarget, which overwrites the start point.
 		_startPosition = preStartLoc + cameraOffsetStart;
 		isPreGame = true;
+		_isLerping = false;
 		timeTakenDuringLerp = 6.5f;
 
 		backgroundOffset = 0f;

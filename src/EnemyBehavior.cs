@@ -385,6 +385,11 @@ public class EnemyBehavior : MonoBehaviour
         AchievementController.Instance.DestroyObject(gameObject.tag);
     }
 
+    void OnDestroy()
+    {
+        GameController.RestartGame -= EnemyCrash;
+    }
+
     public void EnemyCrash()
     {
         // Removes the handler before Destroy so the static event no longer calls this object.

@@ -179,6 +179,10 @@ public class PlanetController : MonoBehaviour {
 		Destroy (this.gameObject);
 	}
 		
+	void OnDestroy(){
+		GameController.RestartGame -= new GameController.GameRestart(Reset);
+	}
+
 	public void Reset(){
 		GameController.RestartGame -= new GameController.GameRestart (Reset);
 		Instantiate (planetExplosion, this.gameObject.transform.position, Quaternion.Euler(new Vector3(-90,0,0)));

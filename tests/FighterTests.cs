@@ -69,4 +69,20 @@ public class FighterTests
         Assert.True(fighter == null);
         Assert.Equal(kills + 1, Kills());
     }
+
+    [Fact]
+    public void FighterClearedWithItsPlanetByTheDeathBoxLeavesTheRestartWhole()
+    {
+        EnemyBehavior fighter = FighterAtStation();
+        Scene.deathBox.transform.position = fighter.center.position;
+        TestScene.Run("wait 0.5");
+        Assert.True(fighter == null);
+        for (int i = 0; i < 3; i++)
+        {
+            Scene.rocketMaster.GetComponent<PlayerController>().MoveInOrbit();
+        }
+        TestScene.Run("wait 2", "click ButtonRestart");
+        Assert.Contains("PlayButton", Commands.Buttons());
+        Assert.DoesNotContain(EngineHost.LogLines, l => l.StartsWith("Exception"));
+    }
 }

@@ -347,6 +347,20 @@ public class RunTests
     }
 
     [Fact]
+    public void AStationShotDownLeavesTheNextResetWhole()
+    {
+        Play(6);
+        TestScene.Run("wait 3", "click EjectButton", "wait 4", "click EjectButton", "wait 4", "click EjectButton", "wait 1.3");
+        for (int i = 0; i < 20 && GameObject.Find("SpaceStation") != null; i++)
+        {
+            TestScene.Run("down TurnControlUI 576 400", "up TurnControlUI 576 400", "wait 0.5");
+        }
+        Assert.Null(GameObject.Find("SpaceStation"));
+        Assert.True(Until(() => Commands.Buttons().Contains("PlayButton"), 60f));
+        Assert.DoesNotContain(EngineHost.LogLines, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
     public void TheDeathBoxEndsTheRunInOrbitAndAContinueAfterItsKillInFlightStopsTheShip()
     {
         Play();
@@ -446,5 +460,22 @@ public class RunTests
         Assert.True(Scene.rocketMaster.activeSelf);
         Assert.True(GameController.gameStarted);
         Assert.True(PlayerController.inOrbit);
+    }
+
+    [Fact]
+    public void RestartWithinTheCameraMoveToAPlanetLetsTheTitleCameraDrift()
+    {
+        Play();
+        Until(() => PlayerController.inOrbit, 5f);
+        TestScene.Run("click EjectButton");
+        Until(() => !PlayerController.inOrbit, 5f);
+        Until(() => PlayerController.inOrbit, 5f);
+        CrashIntoPlanet();
+        Assert.True(Until(GameOverShown, 1f));
+        TestScene.Run("click ButtonRestart", "wait 2");
+        Vector3 before = Camera.main.transform.position;
+        TestScene.Run("wait 2");
+        Assert.NotEqual(before, Camera.main.transform.position);
+        Assert.DoesNotContain(EngineHost.LogLines, l => l.StartsWith("Exception"));
     }
 }
