@@ -326,7 +326,6 @@ public static partial class Scene
         GameObject videoInner = Ui("ContinuePurchaseVideo_Content", videoButton.transform);
         Img("ContinuePurchaseVideo_Icon", videoInner.transform);
         Label("ContinuePurchaseVideo_Count", videoInner.transform, "1");
-        Btn("ButtonRestart", dialog.transform, 0f, -250f, "RESTART");
         GameObject stats = Ui("ShipStatUI", over.transform, 0f, -600f, 1000f, 400f);
         Btn("ShipStatSelectButton", stats.transform, 0f, 150f, "CHANGE SHIP");
         Img("ShipStatImage", stats.transform);
@@ -334,6 +333,8 @@ public static partial class Scene
         Label("ShipStatVelocity", stats.transform);
         Label("ShipStatTurn", stats.transform);
         Label("ShipStatFuel", stats.transform);
+        // Outside ContinueDialog, which the no-continue debrief hides.
+        Btn("ButtonRestart", over.transform, 0f, -250f, "RESTART");
         Label("NoContinueUI", c, "", 0f, 0f);
 
         // In-game coin store and the no-connection dialog.

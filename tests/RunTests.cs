@@ -238,13 +238,13 @@ public class RunTests
     public void GameOverOffersOneContinueWithCoinsThenTheTitleWithTheBest()
     {
         GooglePlayGames.PlayGamesPlatform.ResetTestState();
-        Play(1, SavedCoinsFolder(60));
+        Play(1, SavedCoinsFolder(110));
         CrashIntoPlanet();
         Assert.True(Until(GameOverShown, 1f));
         Assert.True(Commands.Named("ContinuePurchaseCoins").GetComponent<UnityEngine.UI.Button>().interactable);
 
         TestScene.Run("click ContinuePurchaseCoins");
-        Assert.Equal(10, MetaPlayerVaribles.metaCoins);
+        Assert.Equal(60, MetaPlayerVaribles.metaCoins);
         Assert.Equal("RESUME IN", TestScene.TextOf("ResumeInText"));
         TestScene.Run("wait 3.5");
         Assert.Equal(1f, Time.timeScale);
@@ -260,6 +260,20 @@ public class RunTests
         Assert.Equal("1", TestScene.TextOf("HighScoreText"));
         Assert.Equal(1, CloudOnce.CloudVariables.HighScore);
         Assert.Contains(GooglePlayGames.PlayGamesPlatform.ReportedScores, r => r.Value == 1);
+
+        // The next run uses both continues; the third crash shows the debrief without them, and
+        // Restart brings the title back.
+        TestScene.Run("click PlayButton");
+        CrashIntoPlanet();
+        Assert.True(Until(GameOverShown, 1f));
+        TestScene.Run("click ContinuePurchaseCoins", "wait 6.5");
+        CrashIntoPlanet();
+        Assert.True(Until(GameOverShown, 1f));
+        TestScene.Run("click ContinuePurchaseVideo", "wait 6.5");
+        CrashIntoPlanet();
+        Assert.True(Until(() => Commands.Named("NoContinueUI").activeInHierarchy, 4f));
+        TestScene.Run("click ButtonRestart");
+        Assert.Contains("PlayButton", Commands.Buttons());
     }
 
     [Fact]
