@@ -59,11 +59,11 @@ public static partial class Scene
         opts.gameController = gameControllerObject;
         opts.settingsHeaderText = Label("SettingsHeaderText", options.transform, "SETTINGS", 0f, 800f);
         opts.masterVolume = Add<Slider>(Ui("MasterVolumeSlider", options.transform, 0f, 500f, 700f, 60f));
-        opts.masterSliderPercent = Label("MasterVolumePercent", options.transform, "", 450f, 500f);
+        opts.masterSliderPercent = Label("MasterVolumePercent", opts.masterVolume.transform, "", 450f, 0f);
         opts.musicVolume = Add<Slider>(Ui("MusicVolumeSlider", options.transform, 0f, 300f, 700f, 60f));
-        opts.musicSliderPercent = Label("MusicVolumePercent", options.transform, "", 450f, 300f);
+        opts.musicSliderPercent = Label("MusicVolumePercent", opts.musicVolume.transform, "", 450f, 0f);
         opts.sfxVolume = Add<Slider>(Ui("SFXVolumeSlider", options.transform, 0f, 100f, 700f, 60f));
-        opts.sfxSliderPercent = Label("SFXVolumePercent", options.transform, "", 450f, 100f);
+        opts.sfxSliderPercent = Label("SFXVolumePercent", opts.sfxVolume.transform, "", 450f, 0f);
         opts.tutorialEnable = Btn("TutorialEnableButton", options.transform, 0f, -100f, "TUTORIAL");
         opts.tutorialCheck = Img("TutorialCheck", opts.tutorialEnable.transform, 150f, 0f, 60f, 60f).gameObject;
         opts.OptionsMenuCloseButton = Btn("OptionsMenuCloseButton", options.transform, 0f, -700f, "CLOSE").gameObject;
