@@ -483,7 +483,6 @@ public class RunTests
         Until(() => PlayerController.inOrbit, 5f);
         TestScene.Run("click EjectButton");
         Until(() => !PlayerController.inOrbit, 5f);
-        Until(() => PlayerController.inOrbit, 5f);
         CrashIntoPlanet();
         Assert.True(Until(GameOverShown, 1f));
         TestScene.Run("click ButtonRestart", "wait 2");
