@@ -9,9 +9,8 @@ public class AsteroidController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         GameController.RestartGame += new GameController.GameRestart(SilentRemoval);
-        // Random.Range with int bounds excludes the upper value, so each axis gets -1 or 0 and
-        // some asteroids do not spin at all.
-        baseRotation = new Vector3(UnityEngine.Random.Range(-1, 1), UnityEngine.Random.Range(-1, 1), UnityEngine.Random.Range(-1, 1));
+        // Random.Range with int bounds excludes the upper value, so each axis gets -1, 0 or 1.
+        baseRotation = new Vector3(UnityEngine.Random.Range(-1, 2), UnityEngine.Random.Range(-1, 2), UnityEngine.Random.Range(-1, 2));
     }
 
     void FixedUpdate()

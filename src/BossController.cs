@@ -570,8 +570,8 @@ public class BossController : MonoBehaviour {
 			}
 			
 			// Achievements and daily quests are told before DestroyBoss, which removes this
-			// object.
-			if(bodyHP <= 0){	
+			// object at the end of the frame; only the hit that takes the last point gets here.
+			if(bodyHP == 0){	
 				AchievementController.Instance.DestroyObject("EnemyBoss");			
 				DailyQuestController.Instance.DestroyCrabship();			
 				DestroyBoss();
@@ -608,9 +608,10 @@ public class BossController : MonoBehaviour {
 				legTopLHit = true;
 			}
 			
-			if(legHP_TL <= 0){
+			if(legHP_TL == 0){
 				// The femur is destroyed, which takes its child blade with it, so the blade
-				// references become null on the next frame.
+				// references become null on the next frame. Only the hit that takes the last
+				// point gets here, as for every blade below.
 				DestroyBossLeg(femurTopL);
 			}
 			
@@ -636,7 +637,7 @@ public class BossController : MonoBehaviour {
 				legTopRHit = true;
 			}
 			
-			if(legHP_TR <= 0){
+			if(legHP_TR == 0){
 				DestroyBossLeg(femurTopR);
 			}
 			
@@ -662,7 +663,7 @@ public class BossController : MonoBehaviour {
 				legMidLHit = true;
 			}
 			
-			if(legHP_ML <= 0){
+			if(legHP_ML == 0){
 				DestroyBossLeg(femurMidL);
 			}
 			
@@ -688,7 +689,7 @@ public class BossController : MonoBehaviour {
 				legMidRHit = true;
 			}
 			
-			if(legHP_MR <= 0){
+			if(legHP_MR == 0){
 				DestroyBossLeg(femurMidR);
 			}
 			
@@ -713,7 +714,7 @@ public class BossController : MonoBehaviour {
 				legBotLHit = true;
 			}
 			
-			if(legHP_BL <= 0){
+			if(legHP_BL == 0){
 				DestroyBossLeg(femurBotL);
 			}
 			
@@ -738,7 +739,7 @@ public class BossController : MonoBehaviour {
 				legBotRHit = true;
 			}
 			
-			if(legHP_BR <= 0){
+			if(legHP_BR == 0){
 				DestroyBossLeg(femurBotR);
 			}
 			

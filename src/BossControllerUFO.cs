@@ -215,6 +215,14 @@ public class BossControllerUFO : MonoBehaviour
 
                 //apply damage sfx
                 SFXController.sfxManager.GetComponent<SFXController>().PlayExplosion();
+
+                //check for death: only the hit that takes the health to zero or below
+                if (preDamageHealth > 0f && currentUFOHealth <= 0f)
+                {
+                    AchievementController.Instance.DestroyObject("EnemyBoss");
+                    DailyQuestController.Instance.DestroyUFO();
+                    DestroyBoss();
+                }
             }
             else
             {
@@ -224,14 +232,6 @@ public class BossControllerUFO : MonoBehaviour
                 //play deflect sfx
                 SFXController.sfxManager.GetComponent<SFXController>().PlayBossDeflect();
             }
-        }
-
-        //check for death
-        if (currentUFOHealth <= 0f)
-        {
-            AchievementController.Instance.DestroyObject("EnemyBoss");
-            DailyQuestController.Instance.DestroyUFO();
-            DestroyBoss();
         }
 
     }
@@ -327,7 +327,7 @@ public class BossControllerUFO : MonoBehaviour
 
                 // z is pinned to 0 so projectiles stay on the play plane.
                 projSpawnPos = new Vector3(transform.position.x + spawnOffset, transform.position.y, 0);
-                Instantiate(projectileList[Random.Range(0, 1)], projSpawnPos, Random.rotation);
+                Instantiate(projectileList[Random.Range(0, projectileList.Length)], projSpawnPos, Random.rotation);
             }
 
             // After firing, the boss always goes on to spin up and become invulnerable.

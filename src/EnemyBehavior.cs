@@ -204,8 +204,9 @@ public class EnemyBehavior : MonoBehaviour
         if (center == null && firstOrbit && inOrbit)
         {
             // Removing the black hole leaves center null. Dropping out of orbit stops the fighter
-            // from circling a missing centre.
+            // from circling a missing centre; it enters the next planet on the outer ring.
             inOrbit = false;
+            orbitRingRadius = outerRingRadius;
         }
         // Shots are fired only while chasing out of orbit.
         if(Time.time > nextFire && playerAcquired && !inOrbit)

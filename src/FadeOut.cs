@@ -12,8 +12,8 @@ public class FadeOut : MonoBehaviour
     void Start()
     {
 
-        // The int overload excludes the max, so each axis gets -1 or 0.
-        baseRotation = new Vector3(Random.Range(-1, 1), Random.Range(-1, 1), Random.Range(-1, 1));
+        // The int overload excludes the max, so each axis gets -1, 0 or 1.
+        baseRotation = new Vector3(Random.Range(-1, 2), Random.Range(-1, 2), Random.Range(-1, 2));
         timeSinceExplosion = Time.time;
     }
 

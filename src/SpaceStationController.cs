@@ -22,6 +22,7 @@ public class SpaceStationController : MonoBehaviour {
 	GameObject gameController;
 
 	bool spinForward = false;
+	bool stationCrashing = false;
 
 	void Start () {
 		gameController = GameObject.Find ("GameController");
@@ -50,6 +51,10 @@ public class SpaceStationController : MonoBehaviour {
 	}
 
 	void OnTriggerEnter (Collider other) {
+		// A station already exploding takes no more hits.
+		if (stationCrashing) {
+			return;
+		}
 		//Bolts collide with Station
 		if (other.tag == "PlayerBolt" || other.tag == "EnemyBolt") {
 			Instantiate (hazardExplosion, other.transform.position, Quaternion.Euler (new Vector3 (-90, 0, 0)));
@@ -92,6 +97,7 @@ public class SpaceStationController : MonoBehaviour {
 	/// destroyed last, which also stops this coroutine.
 	/// </summary>
 	IEnumerator StationCrash () {
+		stationCrashing = true;
 		Instantiate (hazardExplosion, explosionPanel_01.transform.position, Quaternion.Euler (new Vector3 (-90, 0, 0)));
 		SFXController.sfxManager.GetComponent<SFXController> ().PlayExplosionAtLoc (explosionPanel_01.transform.position, 1.0f);
 		Instantiate (hazardExplosion, explosionPanel_02.transform.position, Quaternion.Euler (new Vector3 (-90, 0, 0)));

@@ -30,7 +30,7 @@ public class EffectsTests
         Assert.Null(Commands.Named("rocket_broken(Clone)"));
     }
 
-    // Each spins on random axes of -1 or 0, so an all-zero draw stays still.
+    // Each spins on random axes of -1, 0 or 1, so an all-zero draw stays still.
     [Fact]
     public void CrystalsAndAsteroidsSpinWhereTheyAre()
     {
@@ -54,6 +54,13 @@ public class EffectsTests
             }
         }
         Assert.Equal(new[] { "Asteroid", "Crystal" }, spinning.OrderBy(t => t));
+        Assert.Contains(spinners, s => BaseRotation(s).x == 1f || BaseRotation(s).y == 1f || BaseRotation(s).z == 1f);
+    }
+
+    private static Vector3 BaseRotation(Transform spinner)
+    {
+        Component c = (Component)spinner.GetComponent<rotateScript>() ?? spinner.GetComponent<AsteroidController>();
+        return (Vector3)c.GetType().GetField("baseRotation", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(c);
     }
 
     [Fact]

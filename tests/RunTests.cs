@@ -365,11 +365,14 @@ public class RunTests
     {
         Play(6);
         TestScene.Run("wait 3", "click EjectButton", "wait 4", "click EjectButton", "wait 4", "click EjectButton", "wait 1.3");
+        int explosions = AudioSource.clipAtPointCount;
         for (int i = 0; i < 20 && GameObject.Find("SpaceStation") != null; i++)
         {
             TestScene.Run("down TurnControlUI 576 400", "up TurnControlUI 576 400", "wait 0.5");
         }
         Assert.Null(GameObject.Find("SpaceStation"));
+        // Bolts that reach the station while it explodes do not start its seven explosions again.
+        Assert.Equal(explosions + 7, AudioSource.clipAtPointCount);
         Assert.True(Until(() => Commands.Buttons().Contains("PlayButton"), 60f));
         Assert.DoesNotContain(EngineHost.LogLines, l => l.StartsWith("Exception"));
     }
