@@ -83,7 +83,11 @@ public class CreditsScroller : MonoBehaviour, IBeginDragHandler, IEndDragHandler
                     }
                     else
                     {
+                        // Also reached after a finished scroll, when neither direction is set:
+                        // the credits then go back up to the top.
+                        autoScrollUp = true;
                         scrollRate = 30f * (1f - ((baseBot - creditsContainer.localPosition.y) / (baseBot - baseTop)));
+                        currentTop = baseTop;
                         currentBot = creditsContainer.localPosition.y;
                     }
                 }

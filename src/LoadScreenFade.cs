@@ -22,7 +22,7 @@ public class LoadScreenFade : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (DataManagementScript.dataLoaded && Time.time >= loadDelayTime)
+        if (DataManagementScript.dataLoaded && Time.time >= baseTime)
         {
             if (!videoStopped)
             {

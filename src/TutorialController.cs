@@ -116,6 +116,10 @@ public class TutorialController : MonoBehaviour
 
     }
 
+	void OnDestroy(){
+		PlayerController.ChangeFocus -= StartTutorial;
+	}
+
     private void Update()
     {
 		//Hold the rocket in place during the space tutorial

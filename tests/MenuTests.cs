@@ -100,6 +100,19 @@ public class MenuTests
         TestScene.Run("wait 0.5");
         Assert.True(credits.localPosition.y > paused);
 
+        // A drag in the 3 s wait after a finished scroll, left midway: the credits scroll again.
+        float bottom;
+        do
+        {
+            bottom = credits.localPosition.y;
+            TestScene.Run("wait 0.2");
+        }
+        while (credits.localPosition.y != bottom);
+        TestScene.Run("drag CreditsUI 576 1000");
+        credits.localPosition = new Vector3(0f, (top + bottom) / 2f, 0f);
+        TestScene.Run("up CreditsUI 576 1100", "wait 3.5");
+        Assert.True(credits.localPosition.y < (top + bottom) / 2f);
+
         TestScene.Run("click OptionsMenuCreditsCloseButton");
         Assert.False(Commands.Named("CreditsUI").activeSelf);
         string buttons = Commands.Buttons();
