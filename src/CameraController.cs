@@ -296,8 +296,7 @@ public class CameraController : MonoBehaviour {
 					background.transform.position = new Vector3(bgReset_X - 18f, bgReset_Y, 5f);
 					bgReset_Y += 26f;
 				}
-				// At exactly x = 0 both branches run, raising the threshold by 52.
-				if(transform.position.x <= 0)
+				if(transform.position.x < 0)
                 {
 					background.transform.position = new Vector3(bgReset_X_neg + 18f, bgReset_Y, 5f);
 					bgReset_Y += 26f;

@@ -1043,10 +1043,11 @@ public class GameController : MonoBehaviour
     Quaternion restLocRot = newRocket.transform.localRotation;
     newRocket.transform.parent = rocket.transform.parent;
     newRocket.transform.localPosition = new Vector3(0, 0, 0);
+    SwapShipStats(ship);
 
     // This branch runs only while the game-over screen is up, so a new ship can be chosen there.
-    // The reset countdown starts over, and the debrief panel is refreshed after SwapShipStats
-    // below.
+    // The reset countdown starts over, and the debrief panel is refreshed with the new ship's
+    // stats.
     if (continueGame || (coinContinueCount == 0 && videoContinueCount == 0))
     {
       newRocket.transform.localEulerAngles = new Vector3(restLocRot.eulerAngles.x, restLocRot.eulerAngles.y + 90f, restLocRot.eulerAngles.z);
@@ -1068,7 +1069,6 @@ public class GameController : MonoBehaviour
     // and the ThrustControl turn buttons look for the new one.
     DestroyImmediate(rocket);
     rocket = newRocket;
-    SwapShipStats(ship);
     PlayerController PC = (PlayerController)playerRocketMaster.GetComponent(typeof(PlayerController));
     PC.ReplaceRocket();
     NewThrustControl TC = (NewThrustControl)turnControlUI.GetComponent(typeof(NewThrustControl));

@@ -29,7 +29,7 @@ public class NewOrbitControl : MonoBehaviour, IPointerDownHandler, IPointerUpHan
             touched = true;
             pointerID = data.pointerId;
 
-            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+            Ray ray = Camera.main.ScreenPointToRay(data.position);
 
             RaycastHit[] hits;
             hits = Physics.RaycastAll(ray);

@@ -154,7 +154,7 @@ public class NewThrustControl : MonoBehaviour, IPointerDownHandler, IDragHandler
 
             // Reset tween t variable for the rotations
             t = 0;
-            rotatedY = rocket.transform.localEulerAngles.y - baseEulerY;
+            rotatedY = Mathf.DeltaAngle(baseEulerY, rocket.transform.localEulerAngles.y);
         }
     }
 
@@ -183,7 +183,7 @@ public class NewThrustControl : MonoBehaviour, IPointerDownHandler, IDragHandler
                 // Set the rotation direction
                 t = 0f;
                 turnDir = 1;
-                rotatedY = rocket.transform.localEulerAngles.y - baseEulerY;
+                rotatedY = Mathf.DeltaAngle(baseEulerY, rocket.transform.localEulerAngles.y);
             }
 
             // LEFT TURN
@@ -198,7 +198,7 @@ public class NewThrustControl : MonoBehaviour, IPointerDownHandler, IDragHandler
                 // Set the rotation direction
                 t = 0f;
                 turnDir = -1;
-                rotatedY = rocket.transform.localEulerAngles.y - baseEulerY;
+                rotatedY = Mathf.DeltaAngle(baseEulerY, rocket.transform.localEulerAngles.y);
             }
 
             // NO TURN, no indicators, straight line aiming at touch pos then rotation stop

@@ -187,7 +187,7 @@ public class PlayerController : MonoBehaviour
                         rotationPrevious = myEuler.x;
                     }
                     // Three separate totals let the 360, 720 and 1080 milestones each fire once
-                    // per orbit; each flag stays set until ExitOrbit or Reset clears it.
+                    // per orbit; each flag stays set until the orbit ends or Reset clears it.
                     rotationTotal += Mathf.Abs(myEuler.x - rotationPrevious);
                     rotationTotal_b += Mathf.Abs(myEuler.x - rotationPrevious);
                     rotationTotal_c += Mathf.Abs(myEuler.x - rotationPrevious);
@@ -286,6 +286,15 @@ public class PlayerController : MonoBehaviour
             if (!isPregame && firstOrbit == true && inOrbit == true)
             {
                 inOrbit = false;
+                // The lap and eject state is cleared as in ExitOrbit, so the next orbit starts
+                // afresh.
+                orbitTransition = false;
+                rotation_360_CountComplete = false;
+                rotation_720_CountComplete = false;
+                rotation_1080_CountComplete = false;
+                rotationTotal = 0f;
+                rotationTotal_b = 0f;
+                rotationTotal_c = 0f;
                 rocketRB.AddRelativeForce(Vector3.up * 2.4f, ForceMode.Impulse);
                 if (ChangeFocus != null)
                 {
@@ -719,12 +728,16 @@ public class PlayerController : MonoBehaviour
         }
     }
     /// <summary>
-    /// Crash is delayed so SetOrbit can still rescue the ship; the crash radius is checked nowhere
-    /// else.
+    /// Crash is delayed so SetOrbit can still rescue the ship: it happens only if the ship is still
+    /// on the crash radius after the grace period.
     /// </summary>
     IEnumerator PlanetCrash()
     {
         yield return new WaitForSeconds(.25f); // -- orbit exit grace period
+        if (orbitRingRadius != crashRadius)
+        {
+            yield break;
+        }
         DailyQuestController.Instance.CrashIntoPlanet(orbitPlanet.transform.GetChild(1).gameObject);
         GameController.killedByDeathbox = true;
         GameController crash = (GameController)gameController.GetComponent(typeof(GameController));

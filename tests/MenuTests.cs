@@ -139,6 +139,10 @@ public class MenuTests
         Assert.Equal("Tiger Fighter", TestScene.TextOf("ShipStatName"));
         Assert.Equal("4/5", TestScene.TextOf("ShipStatTurn"));
         Assert.Equal("1/5", TestScene.TextOf("ShipStatVelocity"));
+        // A ship picked while the game-over screen is up shows on the debrief at once.
+        GameController.GC_Instance.ReplaceShip("rocket");
+        Assert.Equal("Space Rocket", TestScene.TextOf("ShipStatName"));
+        Assert.Equal("1/5", TestScene.TextOf("ShipStatTurn"));
         TestScene.Run("click ButtonRestart", "click ShipButton");
         Assert.True(Commands.Named("ShipSelectUI").activeInHierarchy);
         Assert.False(Scene.mainCamera.gameObject.activeSelf);

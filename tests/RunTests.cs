@@ -81,6 +81,15 @@ public class RunTests
         Tap("OrbitControlUI", new Vector3(5f, 5f, 0f));
         Assert.Equal(2.03f, PlayerController.orbitRingRadius);
 
+        // A second finger inside the rings while the first rests outside them: its own point counts.
+        var second = new UnityEngine.EventSystems.PointerEventData(null) { pointerId = 1, position = ScreenOf(PlayerController.center.position) };
+        NewOrbitControl orbit = Commands.Named("OrbitControlUI").GetComponent<NewOrbitControl>();
+        Input.mousePosition = new Vector3(5f, 5f, 0f);
+        orbit.OnPointerDown(second);
+        orbit.OnPointerUp(second);
+        Assert.Equal(1.73f, PlayerController.orbitRingRadius);
+        Tap("OrbitControlUI", new Vector3(5f, 5f, 0f));
+
         int planets = Game.planetCount;
         float cameraY = Camera.main.transform.position.y;
         TestScene.Run("click EjectButton");
@@ -203,7 +212,7 @@ public class RunTests
     }
 
     [Fact]
-    public void MovingInFromTheInnerRingCrashesAfterTheGraceAndMovingOutFromTheOuterEjects()
+    public void MovingInFromTheInnerRingCrashesAfterTheGraceUnlessSetOrbitRescuesAndMovingOutFromTheOuterEjects()
     {
         Play();
         Until(() => PlayerController.inOrbit, 5f);
@@ -217,6 +226,30 @@ public class RunTests
         TestScene.Run("wait 0.2");
         Assert.False(GameOverShown());
         Assert.True(Until(GameOverShown, 0.5f));
+
+        Play();
+        CrashIntoPlanet();
+        TestScene.Run("wait 0.1");
+        Player.SetOrbit();
+        Assert.Equal(1.43f, PlayerController.orbitRingRadius);
+        TestScene.Run("wait 1");
+        Assert.False(GameOverShown());
+        Assert.True(PlayerController.inOrbit);
+    }
+
+    [Fact]
+    public void AnOrbitedPlanetDestroyedDuringTheEjectLeavesTheLapAndEjectStateClear()
+    {
+        Play();
+        Until(() => PlayerController.inOrbit, 5f);
+        Assert.True(Until(() => Field<bool>(Player, "rotation_360_CountComplete"), 8f));
+        TestScene.Run("click EjectButton");
+        // As a station shot down while the player orbits it: the planet root is destroyed.
+        Object.Destroy(PlayerController.center.gameObject);
+        Assert.True(Until(() => !PlayerController.inOrbit, 1f));
+        Assert.False(PlayerController.orbitTransition);
+        Assert.False(Field<bool>(Player, "rotation_360_CountComplete"));
+        Assert.Equal(0f, Field<float>(Player, "rotationTotal_b"));
     }
 
     [Fact]
