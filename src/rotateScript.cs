@@ -16,7 +16,8 @@ public class rotateScript : MonoBehaviour
 
     void Start()
     {
-        // Integer Random.Range excludes the upper bound, so each axis is -1, 0 or 1.
+        // Integer Random.Range excludes the upper bound, so each axis is -1, 0 or 1; an all-zero
+        // result leaves a crystal still.
         baseRotation = new Vector3(Random.Range(-1, 2), Random.Range(-1, 2), Random.Range(-1, 2));
         if (Random.value < 0.5f)
         {
