@@ -168,12 +168,12 @@ public class BoltController : MonoBehaviour {
                     Vector3 posHitObj = gameObject.transform.position;
                     if (colObj.gameObject.name == "ProjectileHit")
                     {
-                        GameObject spaceStationArm = colObj.gameObject.transform.parent.gameObject;
+                        GameObject bossArm = colObj.gameObject.transform.parent.gameObject;
                         // Relies on the boss hierarchy being exactly three levels above the arm;
                         // changing the prefab nesting breaks this lookup.
-                        GameObject bossObj = spaceStationArm.transform.parent.parent.parent.gameObject;
+                        GameObject bossObj = bossArm.transform.parent.parent.parent.gameObject;
                         BossController script = (BossController)bossObj.gameObject.GetComponent(typeof(BossController));
-                        script.ArmHitByProjectile(spaceStationArm, posHitObj);
+                        script.ArmHitByProjectile(bossArm, posHitObj);
                         Instantiate(laserExplosion, gameObject.transform.position, Quaternion.Euler(new Vector3(-90, 0, 0)));
                         SFXController.sfxManager.GetComponent<SFXController>().PlayExplosion();
                         Destroy(gameObject);
@@ -189,8 +189,8 @@ public class BoltController : MonoBehaviour {
                 {
                     objHit = true;
                     Vector3 posHitObj = gameObject.transform.position;
-                    GameObject lastSpaceStationArm = colObj.gameObject.transform.parent.gameObject.transform.parent.gameObject;
-                    BossController script = (BossController)lastSpaceStationArm.GetComponent(typeof(BossController));
+                    GameObject bossObj = colObj.gameObject.transform.parent.gameObject.transform.parent.gameObject;
+                    BossController script = (BossController)bossObj.GetComponent(typeof(BossController));
                     script.bossBodyHitByProjectile(posHitObj);
                     Destroy(gameObject);
                 }

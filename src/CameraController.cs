@@ -69,12 +69,12 @@ public class CameraController : MonoBehaviour {
 		//code to calculate cameraOffsetNonOrbit_appropriate
 		float screenResX = Screen.width;
 		float screenResY = Screen.height;
-		float rat = screenResX / screenResY;
+		float screenRatio = screenResX / screenResY;
 
 		// The depth offsets scale with how much narrower the screen is than the reference. For
 		// example, a 9:19.5 screen has a ratio of about 0.46, giving 0.5624/0.46 ≈ 1.22. Factors
 		// below 1 are raised by a further 20%.
-		float offsetCalculation = idealRatio / (rat / 1f);
+		float offsetCalculation = idealRatio / screenRatio;
 
         if (offsetCalculation < 1f)
         {

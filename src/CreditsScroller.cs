@@ -16,7 +16,7 @@ public class CreditsScroller : MonoBehaviour, IBeginDragHandler, IEndDragHandler
 
     private float creditHeight;
 
-    private float scrollRate;
+    private float scrollDuration;
     private float _StartScrollTime;
 
     private float baseTop;
@@ -31,13 +31,13 @@ public class CreditsScroller : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     {
         //credits height
         creditHeight = creditsContainer.rect.height;
-        // Despite its name this is a duration in seconds. A full pass takes 30 s.
-        scrollRate = 30f;
+        // A full pass takes 30 s.
+        scrollDuration = 30f;
 
         baseTop = 274f;
         currentTop = baseTop;
         // The end stop is 274 units short of the content height, matching the 274 top offset.
-        baseBot = creditHeight - 274f;
+        baseBot = creditHeight - baseTop;
         currentBot = baseBot;
     }
 
@@ -66,7 +66,7 @@ public class CreditsScroller : MonoBehaviour, IBeginDragHandler, IEndDragHandler
                         autoScrollUp = false;
                     }
 
-                    scrollRate = 30f;
+                    scrollDuration = 30f;
                     currentTop = baseTop;
                     currentBot = baseBot;
                 }
@@ -77,7 +77,7 @@ public class CreditsScroller : MonoBehaviour, IBeginDragHandler, IEndDragHandler
                     {
                         // Scales the 30 s duration by the distance left, so the speed stays the
                         // same. For example, halfway down gives 15 s for the remaining half.
-                        scrollRate = 30f * ((baseBot - creditsContainer.localPosition.y) / (baseBot - baseTop));
+                        scrollDuration = 30f * ((baseBot - creditsContainer.localPosition.y) / (baseBot - baseTop));
                         // Restarts the lerp from where the drag left the content.
                         currentTop = creditsContainer.localPosition.y;
                     }
@@ -86,7 +86,7 @@ public class CreditsScroller : MonoBehaviour, IBeginDragHandler, IEndDragHandler
                         // Also reached after a finished scroll, when neither direction is set:
                         // the credits then go back up to the top.
                         autoScrollUp = true;
-                        scrollRate = 30f * (1f - ((baseBot - creditsContainer.localPosition.y) / (baseBot - baseTop)));
+                        scrollDuration = 30f * (1f - ((baseBot - creditsContainer.localPosition.y) / (baseBot - baseTop)));
                         currentTop = baseTop;
                         currentBot = creditsContainer.localPosition.y;
                     }
@@ -106,9 +106,9 @@ public class CreditsScroller : MonoBehaviour, IBeginDragHandler, IEndDragHandler
             if (autoScrollDown)
             {
                 //check if scroll is still going on
-                if ((Time.unscaledTime - _StartScrollTime) <= scrollRate)
+                if ((Time.unscaledTime - _StartScrollTime) <= scrollDuration)
                 {
-                    float percentageComplete = (Time.unscaledTime - _StartScrollTime) / scrollRate;
+                    float percentageComplete = (Time.unscaledTime - _StartScrollTime) / scrollDuration;
                     float localY = Mathf.Lerp(currentTop, currentBot, Mathf.SmoothStep(0f, 1f, percentageComplete));
 
                     creditsContainer.localPosition = new Vector3(0, localY, 0);
@@ -127,9 +127,9 @@ public class CreditsScroller : MonoBehaviour, IBeginDragHandler, IEndDragHandler
             if (autoScrollUp)
             {
                 //check if scroll is still going on
-                if ((Time.unscaledTime - _StartScrollTime) <= scrollRate)
+                if ((Time.unscaledTime - _StartScrollTime) <= scrollDuration)
                 {
-                    float percentageComplete = (Time.unscaledTime - _StartScrollTime) / scrollRate;
+                    float percentageComplete = (Time.unscaledTime - _StartScrollTime) / scrollDuration;
                     float localY = Mathf.Lerp(currentBot, currentTop, Mathf.SmoothStep(0f, 1f, percentageComplete));
 
                     creditsContainer.localPosition = new Vector3(0, localY, 0);

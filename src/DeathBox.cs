@@ -60,15 +60,15 @@ public class DeathBox : MonoBehaviour
             // For these tags the collider is on a child object, so the controller is read from the
             // parent.
             GameObject planet = other.transform.parent.gameObject;
-            PlanetController ogd = (PlanetController)planet.GetComponent(typeof(PlanetController));
-            ogd.Reset();
+            PlanetController planetController = (PlanetController)planet.GetComponent(typeof(PlanetController));
+            planetController.Reset();
         }
 
         if (other.tag == "BlackHole")
         {
             GameObject planet = other.transform.parent.gameObject;
-            PlanetController ogd = (PlanetController)planet.GetComponent(typeof(PlanetController));
-            ogd.BlackHoleReset();
+            PlanetController planetController = (PlanetController)planet.GetComponent(typeof(PlanetController));
+            planetController.BlackHoleReset();
         }
 
         if (other.tag == "Crystal" || other.tag == "Coin")

@@ -6,7 +6,7 @@ public class FadeOut : MonoBehaviour
     private float alphaLevel = 1;
     private float rotateSpeed = 50.0f;
     private Vector3 baseRotation;
-    private float timeSinceExplosion;
+    private float explosionTime;
 
     // Use this for initialization
     void Start()
@@ -14,7 +14,7 @@ public class FadeOut : MonoBehaviour
 
         // The int overload excludes the max, so each axis gets -1, 0 or 1.
         baseRotation = new Vector3(Random.Range(-1, 2), Random.Range(-1, 2), Random.Range(-1, 2));
-        timeSinceExplosion = Time.time;
+        explosionTime = Time.time;
     }
 
     void FixedUpdate()
@@ -22,17 +22,17 @@ public class FadeOut : MonoBehaviour
 
         transform.RotateAround(transform.position, baseRotation, rotateSpeed * Time.deltaTime);
 
-        if (Time.time - timeSinceExplosion > 1)
+        if (Time.time - explosionTime > 1)
         {
             // Once fading starts, about 100 steps pass before removal.
             alphaLevel -= 0.01f;
             if (alphaLevel < 0)
             {
                 //destroy the upper level parent
-                GameObject left = (gameObject.transform.parent.transform.parent).gameObject;
-                if (left != null)
+                GameObject upperParent = (gameObject.transform.parent.transform.parent).gameObject;
+                if (upperParent != null)
                 {
-                    Destroy(left);
+                    Destroy(upperParent);
                 }
             }
         }

@@ -145,9 +145,9 @@ public class PlanetController : MonoBehaviour {
 		}
 		currVolPos.z = 0;
 		/*ANGLE TOWARDS TARGET*/
-		Vector2 player = new Vector2 (gameObject.transform.position.x, gameObject.transform.position.y);
+		Vector2 planetPos = new Vector2 (gameObject.transform.position.x, gameObject.transform.position.y);
 		Vector2 target = new Vector2(currVolPos.x,currVolPos.y);
-		Vector2 direction = target - player;
+		Vector2 direction = target - planetPos;
 		// Converts the vent direction to a clockwise angle from +y, matching the Sin for x and Cos
 		// for y below; a vent straight right gives 90 degrees.
 		float hazardAngle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg * -1 + 90f;
@@ -160,8 +160,8 @@ public class PlanetController : MonoBehaviour {
 		startPos.y = this.gameObject.transform.position.y + (currOrbitRadius * Mathf.Cos (hazardAngle * Mathf.PI / 180));
 		// The hazard flies from the vent outward to the chosen ring radius along the same angle.
 		startPos.z = this.gameObject.transform.position.z;
-		GameObject hazardFram = Instantiate (VolcanicHazard, currVolPos, UnityEngine.Random.rotation);
-		PickupController tempScript = (PickupController)hazardFram.GetComponent (typeof(PickupController));
+		GameObject hazard = Instantiate (VolcanicHazard, currVolPos, UnityEngine.Random.rotation);
+		PickupController tempScript = (PickupController)hazard.GetComponent (typeof(PickupController));
 		tempScript.MoveTo (currVolPos, startPos);
 
 	}

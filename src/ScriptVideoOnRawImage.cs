@@ -140,7 +140,7 @@ public class ScriptVideoOnRawImage : MonoBehaviour {
 			// Progress over 1.5 s, e.g. 0.75 s elapsed gives 0.5, so 100 to 150 coins shows 125;
 			// Lerp clamps past 1.
 			float timePercentElapsed = timeElapsed/1.5f;
-			int currentCoinValue = Mathf.RoundToInt (Mathf.Lerp ((float)fromCoins, (float)toCoins, timePercentElapsed));
+			int currentCoinValue = Mathf.RoundToInt (Mathf.Lerp (fromCoins, toCoins, timePercentElapsed));
 			coinText_mainGame.text = currentCoinValue.ToString ();
 			coinText_shipSelect.text = currentCoinValue.ToString ();
 			if (timePercentElapsed >= 1) {
@@ -156,9 +156,9 @@ public class ScriptVideoOnRawImage : MonoBehaviour {
 
 		if (delayingAchievement && delayStartTime.Count > 0 && delayStartTime [0] + 6f < Time.unscaledTime) {
 			//assign values
-			int killTotal = delayAchievementNumber[0];
-			string achievementText = delayAchievementDesc[0];
-			int goldEarned = delayAchievementValue [0];
+			int achievementNumber = delayAchievementNumber[0];
+			string achievementDesc = delayAchievementDesc[0];
+			int achievementValue = delayAchievementValue [0];
 
 			//remove entry
 			delayStartTime.RemoveAt (0);
@@ -169,7 +169,7 @@ public class ScriptVideoOnRawImage : MonoBehaviour {
 			// the same index.
 			delayingAchievement = delayStartTime.Count > 0;
 
-			QueueVideo (killTotal, achievementText, goldEarned);
+			QueueVideo (achievementNumber, achievementDesc, achievementValue);
 		}
 
 		//start video clip
