@@ -292,8 +292,8 @@ public class BossController : MonoBehaviour {
 				// system is expected as child 0 of the body.
 				bossBody.transform.parent.gameObject.GetComponent<ForceField3Y3>().SetEffectOff();
 				
-				var shield1 = bossBody.transform.GetChild(0).gameObject.GetComponent<ParticleSystem>().emission;
-				shield1.enabled = true;
+				var damageEmission = bossBody.transform.GetChild(0).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 			}
 		}
 			
@@ -559,14 +559,14 @@ public class BossController : MonoBehaviour {
 			// third. Example with bossOffset 3: the swap happens at 3 and again at 1.
 			if(bodyHP <= bossOffset){
 				bossBody.transform.GetChild(0).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield2 = bossBody.transform.GetChild(1).gameObject.GetComponent<ParticleSystem>().emission;
-				shield2.enabled = true;
+				var damageEmission = bossBody.transform.GetChild(1).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 			}
 			
 			if(bodyHP <= bossOffset/2){
 				bossBody.transform.GetChild(1).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield3 = bossBody.transform.GetChild(2).gameObject.GetComponent<ParticleSystem>().emission;
-				shield3.enabled = true;
+				var damageEmission = bossBody.transform.GetChild(2).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 			}
 			
 			// Achievements and daily quests are told before DestroyBoss, which removes this
@@ -594,16 +594,16 @@ public class BossController : MonoBehaviour {
 			// every later hit, so the stop and enable calls repeat, and the flash restarts.
 			if(legHP_TL <= bossOffset){
 				bladeTopL.transform.GetChild(2).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield1 = bladeTopL.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().emission;
-				shield1.enabled = true;
+				var damageEmission = bladeTopL.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 				
 				legTopLHit = true;
 			}
 			
 			if(legHP_TL <= bossOffset/2){
 				bladeTopL.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield2 = bladeTopL.transform.GetChild(4).gameObject.GetComponent<ParticleSystem>().emission;
-				shield2.enabled = true;
+				var damageEmission = bladeTopL.transform.GetChild(4).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 				
 				legTopLHit = true;
 			}
@@ -623,16 +623,16 @@ public class BossController : MonoBehaviour {
 			
 			if(legHP_TR <= bossOffset){
 				bladeTopR.transform.GetChild(2).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield3 = bladeTopR.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().emission;
-				shield3.enabled = true;
+				var damageEmission = bladeTopR.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 				
 				legTopRHit = true;
 			}
 			
 			if(legHP_TR <= bossOffset/2){
 				bladeTopR.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield4 = bladeTopR.transform.GetChild(4).gameObject.GetComponent<ParticleSystem>().emission;
-				shield4.enabled = true;
+				var damageEmission = bladeTopR.transform.GetChild(4).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 				
 				legTopRHit = true;
 			}
@@ -649,16 +649,16 @@ public class BossController : MonoBehaviour {
 			
 			if(legHP_ML <= bossOffset){
 				bladeMidL.transform.GetChild(2).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield5 = bladeMidL.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().emission;
-				shield5.enabled = true;
+				var damageEmission = bladeMidL.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 				
 				legMidLHit = true;
 			}
 			
 			if(legHP_ML <= bossOffset/2){
 				bladeMidL.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield6 = bladeMidL.transform.GetChild(4).gameObject.GetComponent<ParticleSystem>().emission;
-				shield6.enabled = true;
+				var damageEmission = bladeMidL.transform.GetChild(4).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 				
 				legMidLHit = true;
 			}
@@ -675,16 +675,16 @@ public class BossController : MonoBehaviour {
 			
 			if(legHP_MR <= bossOffset){
 				bladeMidR.transform.GetChild(2).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield = bladeMidR.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().emission;
-				shield.enabled = true;
+				var damageEmission = bladeMidR.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 				
 				legMidRHit = true;
 			}
 			
 			if(legHP_MR <= bossOffset/2){
 				bladeMidR.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield8 = bladeMidR.transform.GetChild(4).gameObject.GetComponent<ParticleSystem>().emission;
-				shield8.enabled = true;
+				var damageEmission = bladeMidR.transform.GetChild(4).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 				
 				legMidRHit = true;
 			}
@@ -700,16 +700,16 @@ public class BossController : MonoBehaviour {
 			
 			if(legHP_BL <= bossOffset){
 				bladeBotL.transform.GetChild(2).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield9 = bladeBotL.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().emission;
-				shield9.enabled = true;
+				var damageEmission = bladeBotL.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 				
 				legBotLHit = true;
 			}
 			
 			if(legHP_BL <= bossOffset/2){
 				bladeBotL.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield10 = bladeBotL.transform.GetChild(4).gameObject.GetComponent<ParticleSystem>().emission;
-				shield10.enabled = true;
+				var damageEmission = bladeBotL.transform.GetChild(4).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 				
 				legBotLHit = true;
 			}
@@ -725,16 +725,16 @@ public class BossController : MonoBehaviour {
 			
 			if(legHP_BR <= bossOffset){
 				bladeBotR.transform.GetChild(2).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield11 = bladeBotR.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().emission;
-				shield11.enabled = true;
+				var damageEmission = bladeBotR.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 				
 				legBotRHit = true;
 			}
 			
 			if(legHP_BR <= bossOffset/2){
 				bladeBotR.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-				var shield12 = bladeBotR.transform.GetChild(4).gameObject.GetComponent<ParticleSystem>().emission;
-				shield12.enabled = true;
+				var damageEmission = bladeBotR.transform.GetChild(4).gameObject.GetComponent<ParticleSystem>().emission;
+				damageEmission.enabled = true;
 				
 				legBotRHit = true;
 			}

@@ -84,7 +84,7 @@ public class BossControllerUFO : MonoBehaviour
         shipRend = ufoObject.GetComponent<Renderer>();
         //boss base health scales per cycle of 5
         //apply boss health scale
-        baseUFOHealth *= ((float)bossOffset/2f);
+        baseUFOHealth *= bossOffset / 2f;
         // Any restart removes the boss. DestroyBoss unsubscribes again, so the handler is never
         // left on a destroyed object.
         GameController.RestartGame += DestroyBoss;

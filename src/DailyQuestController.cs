@@ -33,7 +33,7 @@ public class DailyQuestController : MonoBehaviour
 
 	Image questCompleteFrameImage;
 	Image questCompleteHeaderImage;
-	Text questCompleteTitleImage;
+	Text questCompleteTitleText;
 
 	GameObject questCompleteCloseButtonObj;
 
@@ -171,7 +171,7 @@ public class DailyQuestController : MonoBehaviour
 		// VideoPlayer.
 		questCompleteFrameImage = dailyQuestCompleteUI.transform.GetChild(1).GetComponent<Image>();
 		questCompleteHeaderImage = dailyQuestCompleteUI.transform.GetChild(2).GetComponent<Image>();
-		questCompleteTitleImage = dailyQuestCompleteUI.transform.GetChild(3).GetComponent<Text>();
+		questCompleteTitleText = dailyQuestCompleteUI.transform.GetChild(3).GetComponent<Text>();
 
 		questCompleteCloseButtonObj = dailyQuestCompleteUI.transform.GetChild(4).gameObject;
 
@@ -405,7 +405,7 @@ public class DailyQuestController : MonoBehaviour
 
 				dailyQuestCompleteUI.SetActive(true);
 				float amount = Time.unscaledTime - daily00DisplayStartTime;
-				float delta = amount / 1.0f;
+				float delta = amount;
 
 				// The timeline is measured in unscaled seconds from the display start. The title
 				// appears at about 0.67 s, the reward at 0.83 s, the description at 1.0 s and the
@@ -480,9 +480,9 @@ public class DailyQuestController : MonoBehaviour
 					questCompleteHeaderImage.color.b,
 					0.392f * delta);
 
-					questCompleteTitleImage.color = new Vector4(questCompleteTitleImage.color.r,
-					questCompleteTitleImage.color.g,
-					questCompleteTitleImage.color.b,
+					questCompleteTitleText.color = new Vector4(questCompleteTitleText.color.r,
+					questCompleteTitleText.color.g,
+					questCompleteTitleText.color.b,
 					delta);
 				}
 
@@ -498,8 +498,7 @@ public class DailyQuestController : MonoBehaviour
 						SFXController.sfxManager.GetComponent<SFXController>().PlayCoinPurchase();
 					}
 
-					int distance = Mathf.RoundToInt(Mathf.Lerp(fromCoins, toCoins, delta));
-					coinText.text = distance.ToString();
+					coinText.text = Mathf.RoundToInt(Mathf.Lerp(fromCoins, toCoins, delta)).ToString();
 				}
 
 				// From 2 s on, the exact total is shown and the close button appears. Clearing the
@@ -525,7 +524,7 @@ public class DailyQuestController : MonoBehaviour
 
 				dailyQuestCompleteUI.SetActive(true);
 				float amount = Time.unscaledTime - daily01DisplayStartTime;
-				float delta = amount / 1.0f;
+				float delta = amount;
 
 				if (amount >= 0.667f && !completeTitleDisplayed)
 				{
@@ -588,9 +587,9 @@ public class DailyQuestController : MonoBehaviour
 					questCompleteHeaderImage.color.b,
 					0.392f * delta);
 
-					questCompleteTitleImage.color = new Vector4(questCompleteTitleImage.color.r,
-					questCompleteTitleImage.color.g,
-					questCompleteTitleImage.color.b,
+					questCompleteTitleText.color = new Vector4(questCompleteTitleText.color.r,
+					questCompleteTitleText.color.g,
+					questCompleteTitleText.color.b,
 					delta);
 				}
 
@@ -604,8 +603,7 @@ public class DailyQuestController : MonoBehaviour
 						SFXController.sfxManager.GetComponent<SFXController>().PlayCoinPurchase();
 					}
 
-					int distance = Mathf.RoundToInt(Mathf.Lerp(fromCoins, toCoins, delta));
-					coinText.text = distance.ToString();
+					coinText.text = Mathf.RoundToInt(Mathf.Lerp(fromCoins, toCoins, delta)).ToString();
 				}
 
 				if (amount >= 2f) {
@@ -627,7 +625,7 @@ public class DailyQuestController : MonoBehaviour
 
 				dailyQuestCompleteUI.SetActive(true);
 				float amount = Time.unscaledTime - daily02DisplayStartTime;
-				float delta = amount / 1.0f;
+				float delta = amount;
 
 				if (amount >= 0.667f && !completeTitleDisplayed)
 				{
@@ -691,9 +689,9 @@ public class DailyQuestController : MonoBehaviour
 					questCompleteHeaderImage.color.b,
 					0.392f * delta);
 
-					questCompleteTitleImage.color = new Vector4(questCompleteTitleImage.color.r,
-					questCompleteTitleImage.color.g,
-					questCompleteTitleImage.color.b,
+					questCompleteTitleText.color = new Vector4(questCompleteTitleText.color.r,
+					questCompleteTitleText.color.g,
+					questCompleteTitleText.color.b,
 					delta);
 				}
 
@@ -707,8 +705,7 @@ public class DailyQuestController : MonoBehaviour
 						SFXController.sfxManager.GetComponent<SFXController>().PlayCoinPurchase();
 					}
 
-					int distance = Mathf.RoundToInt(Mathf.Lerp(fromCoins, toCoins, delta));
-					coinText.text = distance.ToString();
+					coinText.text = Mathf.RoundToInt(Mathf.Lerp(fromCoins, toCoins, delta)).ToString();
 				}
 
 				if (amount >= 2f) {

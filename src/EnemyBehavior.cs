@@ -174,7 +174,7 @@ public class EnemyBehavior : MonoBehaviour
             enemyRB.AddRelativeForce(Vector3.up * (GlobalShipStats.shipVelocityOutOfOrbit + 0.5f));
 
             // Only turns when moving out of orbit
-            Vector3 vectorToTarget = player.transform.position - transform.position; ;
+            Vector3 vectorToTarget = player.transform.position - transform.position;
             // +1 or -1 gives the turn direction toward the player. 0 means the player is straight
             // ahead or straight behind. The turn rate is 75 × 1.1 = 82.5 degrees per second.
             dirNum = AngleDir(transform.up, vectorToTarget, new Vector3(0, 0, -1));
@@ -244,8 +244,7 @@ public class EnemyBehavior : MonoBehaviour
             transform.position = new Vector3(transform.position.x, transform.position.y, 0);
             
             Vector3 targetDir = other.transform.position - transform.position;
-            Quaternion _rotate = Quaternion.LookRotation(targetDir);
-            var planetEuler = _rotate.eulerAngles;
+            var planetEuler = Quaternion.LookRotation(targetDir).eulerAngles;
 
             // The 2-degree windows absorb float error in the y angle.
             if (planetEuler.y >= 269 && planetEuler.y < 271)

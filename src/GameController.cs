@@ -156,7 +156,7 @@ public class GameController : MonoBehaviour
 
   // Pause Closures
   private bool closePause;
-  private float closePauseStart;
+  private float closePauseElapsed;
   private bool countDownTick_01;
   private bool countDownTick_02;
   private bool countDownTick_03;
@@ -181,7 +181,7 @@ public class GameController : MonoBehaviour
 
 
   private Image continueCountdownCircle;
-  private float continueGameStart;
+  private float continueGameElapsed;
   private Text continueCountdownText;
   private bool continueGame = false;
   private bool continueGameResume = false;
@@ -299,8 +299,7 @@ public class GameController : MonoBehaviour
       {
         // int.Parse throws on text that is not a number. Stored levels are clamped to 1–5. A
         // missing value is stored as level 1 in both the keychain and the cloud.
-        int tempVelInt = int.Parse(velTemp);
-        statDictionary[key].velLevel = Mathf.Clamp(tempVelInt, 1, 5);
+        statDictionary[key].velLevel = Mathf.Clamp(int.Parse(velTemp), 1, 5);
       }
       else
       {
@@ -310,8 +309,7 @@ public class GameController : MonoBehaviour
       }
       if (turnTemp != string.Empty)
       {
-        int tempTurnInt = int.Parse(turnTemp);
-        statDictionary[key].turnLevel = Mathf.Clamp(tempTurnInt, 1, 5);
+        statDictionary[key].turnLevel = Mathf.Clamp(int.Parse(turnTemp), 1, 5);
       }
       else
       {
@@ -321,8 +319,7 @@ public class GameController : MonoBehaviour
       }
       if (fuelTemp != string.Empty)
       {
-        int tempFuelInt = int.Parse(fuelTemp);
-        statDictionary[key].fuelLevel = Mathf.Clamp(tempFuelInt, 1, 5);
+        statDictionary[key].fuelLevel = Mathf.Clamp(int.Parse(fuelTemp), 1, 5);
       }
       else
       {
@@ -337,8 +334,7 @@ public class GameController : MonoBehaviour
     if (coinTemp != string.Empty)
     {
       coinText.text = coinTemp;
-      int tempCoinTotal = int.Parse(coinTemp);
-      MetaPlayerVaribles.metaCoins = tempCoinTotal;
+      MetaPlayerVaribles.metaCoins = int.Parse(coinTemp);
     }
     else
     {
@@ -350,8 +346,7 @@ public class GameController : MonoBehaviour
     string highScoreTemp = CloudOnce.CloudVariables.HighScore.ToString();
     if (highScoreTemp != string.Empty)
     {
-      long tempHighScore = long.Parse(highScoreTemp);
-      highScore.text = tempHighScore.ToString();
+      highScore.text = long.Parse(highScoreTemp).ToString();
     }
     else
     {
@@ -502,24 +497,19 @@ public class GameController : MonoBehaviour
 
     // Coin Purchase Buttons
     gameButtonPurchase_A = GameObject.Find("GameButtonPurchaseCoins_A").GetComponent<Button>();
-    Button button_A_Purchase = gameButtonPurchase_A.GetComponent<Button>();
-    button_A_Purchase.onClick.AddListener(CoinPurchase_A);
+    gameButtonPurchase_A.onClick.AddListener(CoinPurchase_A);
 
     gameButtonPurchase_B = GameObject.Find("GameButtonPurchaseCoins_B").GetComponent<Button>();
-    Button button_B_Purchase = gameButtonPurchase_B.GetComponent<Button>();
-    button_B_Purchase.onClick.AddListener(CoinPurchase_B);
+    gameButtonPurchase_B.onClick.AddListener(CoinPurchase_B);
 
     gameButtonPurchase_C = GameObject.Find("GameButtonPurchaseCoins_C").GetComponent<Button>();
-    Button button_C_Purchase = gameButtonPurchase_C.GetComponent<Button>();
-    button_C_Purchase.onClick.AddListener(CoinPurchase_C);
+    gameButtonPurchase_C.onClick.AddListener(CoinPurchase_C);
 
     gameButtonPurchase_D = GameObject.Find("GameButtonPurchaseCoins_D").GetComponent<Button>();
-    Button button_D_Purchase = gameButtonPurchase_D.GetComponent<Button>();
-    button_D_Purchase.onClick.AddListener(CoinPurchase_D);
+    gameButtonPurchase_D.onClick.AddListener(CoinPurchase_D);
 
     gameButtonPurchase_E = GameObject.Find("GameButtonPurchaseCoins_E").GetComponent<Button>();
-    Button button_E_Purchase = gameButtonPurchase_E.GetComponent<Button>();
-    button_E_Purchase.onClick.AddListener(CoinPurchase_E);
+    gameButtonPurchase_E.onClick.AddListener(CoinPurchase_E);
 
 
     // Disable the Coin Purchase UI at Start
@@ -586,7 +576,7 @@ public class GameController : MonoBehaviour
   // Update is called once per frame
   private void Update()
   {
-    // closePauseStart runs from 0 to 3 on unscaled time, because timeScale is 0 while paused. The
+    // closePauseElapsed runs from 0 to 3 on unscaled time, because timeScale is 0 while paused. The
     // ring shows "3", "2", "1" and fills in alternating directions. Each countDownTick flag makes
     // its click play only once per second.
     if (closePause || continueGameResume)
@@ -597,10 +587,10 @@ public class GameController : MonoBehaviour
         // are skipped. This keeps one long frame from using up the countdown.
         if (Time.unscaledDeltaTime < 0.2f)
         {
-          closePauseStart += Time.unscaledDeltaTime;
+          closePauseElapsed += Time.unscaledDeltaTime;
         }
       }
-      if (closePauseStart < 1f)
+      if (closePauseElapsed < 1f)
       {
         if (!countDownTick_01)
         {
@@ -608,10 +598,10 @@ public class GameController : MonoBehaviour
           SFXController.sfxManager.GetComponent<SFXController>().PlayUIButtonClick();
         }
         countdownCircle.fillClockwise = false;
-        countdownCircle.fillAmount = 1f - closePauseStart;
+        countdownCircle.fillAmount = 1f - closePauseElapsed;
         countdownText.text = "3";
       }
-      if (closePauseStart >= 1f && closePauseStart < 2f)
+      if (closePauseElapsed >= 1f && closePauseElapsed < 2f)
       {
         if (!countDownTick_02)
         {
@@ -619,10 +609,10 @@ public class GameController : MonoBehaviour
           SFXController.sfxManager.GetComponent<SFXController>().PlayUIButtonClick();
         }
         countdownCircle.fillClockwise = true;
-        countdownCircle.fillAmount = closePauseStart - 1f;
+        countdownCircle.fillAmount = closePauseElapsed - 1f;
         countdownText.text = "2";
       }
-      if (closePauseStart >= 2f && closePauseStart < 3f)
+      if (closePauseElapsed >= 2f && closePauseElapsed < 3f)
       {
         if (!countDownTick_03)
         {
@@ -630,12 +620,12 @@ public class GameController : MonoBehaviour
           SFXController.sfxManager.GetComponent<SFXController>().PlayUIButtonClick();
         }
         countdownCircle.fillClockwise = false;
-        countdownCircle.fillAmount = 3f - closePauseStart;
+        countdownCircle.fillAmount = 3f - closePauseElapsed;
         countdownText.text = "1";
       }
       // The check is strictly "> 3", so a frame that lands exactly on 3.0 shows nothing new. The
       // next frame finishes the countdown.
-      if (closePauseStart > 3f)
+      if (closePauseElapsed > 3f)
       {
         if (!countDownTick_04)
         {
@@ -671,11 +661,11 @@ public class GameController : MonoBehaviour
       {
         if (Time.unscaledDeltaTime < 0.2f)
         {
-          continueGameStart += Time.unscaledDeltaTime;
+          continueGameElapsed += Time.unscaledDeltaTime;
         }
       }
 
-      if (continueGameStart < 1f)
+      if (continueGameElapsed < 1f)
       {
         if (!countDownTick_01)
         {
@@ -683,10 +673,10 @@ public class GameController : MonoBehaviour
           SFXController.sfxManager.GetComponent<SFXController>().PlayUIButtonClick();
         }
         continueCountdownCircle.fillClockwise = false;
-        continueCountdownCircle.fillAmount = 1f - continueGameStart;
+        continueCountdownCircle.fillAmount = 1f - continueGameElapsed;
         continueCountdownText.text = "5";
       }
-      if (continueGameStart >= 1f && continueGameStart < 2f)
+      if (continueGameElapsed >= 1f && continueGameElapsed < 2f)
       {
         if (!countDownTick_02)
         {
@@ -694,10 +684,10 @@ public class GameController : MonoBehaviour
           SFXController.sfxManager.GetComponent<SFXController>().PlayUIButtonClick();
         }
         continueCountdownCircle.fillClockwise = true;
-        continueCountdownCircle.fillAmount = continueGameStart - 1f;
+        continueCountdownCircle.fillAmount = continueGameElapsed - 1f;
         continueCountdownText.text = "4";
       }
-      if (continueGameStart >= 2f && continueGameStart < 3f)
+      if (continueGameElapsed >= 2f && continueGameElapsed < 3f)
       {
         if (!countDownTick_03)
         {
@@ -705,10 +695,10 @@ public class GameController : MonoBehaviour
           SFXController.sfxManager.GetComponent<SFXController>().PlayUIButtonClick();
         }
         continueCountdownCircle.fillClockwise = false;
-        continueCountdownCircle.fillAmount = 3f - continueGameStart;
+        continueCountdownCircle.fillAmount = 3f - continueGameElapsed;
         continueCountdownText.text = "3";
       }
-      if (continueGameStart >= 3f && continueGameStart < 4f)
+      if (continueGameElapsed >= 3f && continueGameElapsed < 4f)
       {
         if (!countDownTick_04)
         {
@@ -716,10 +706,10 @@ public class GameController : MonoBehaviour
           SFXController.sfxManager.GetComponent<SFXController>().PlayUIButtonClick();
         }
         continueCountdownCircle.fillClockwise = true;
-        continueCountdownCircle.fillAmount = continueGameStart - 3f;
+        continueCountdownCircle.fillAmount = continueGameElapsed - 3f;
         continueCountdownText.text = "2";
       }
-      if (continueGameStart >= 4f && continueGameStart < 5f)
+      if (continueGameElapsed >= 4f && continueGameElapsed < 5f)
       {
         if (!countDownTick_05)
         {
@@ -727,13 +717,13 @@ public class GameController : MonoBehaviour
           SFXController.sfxManager.GetComponent<SFXController>().PlayUIButtonClick();
         }
         continueCountdownCircle.fillClockwise = false;
-        continueCountdownCircle.fillAmount = 5f - continueGameStart;
+        continueCountdownCircle.fillAmount = 5f - continueGameElapsed;
         continueCountdownText.text = "1";
       }
 
       // As above, the check is strictly "> 5", so a frame that lands exactly on 5.0 waits one more
       // frame.
-      if (continueGameStart > 5f)
+      if (continueGameElapsed > 5f)
       {
         if (!countDownTick_06)
         {
@@ -777,9 +767,6 @@ public class GameController : MonoBehaviour
     {
       // The shield on child 2 of the rocket, set up by a continue, lasts 3 s of scaled time.
       float cleanTime = Time.time - playerInvulnStartTime;
-      if (cleanTime < 3f)
-      {
-      }
       if (cleanTime >= 3f)
       {
         playerInvulnerable = false;
@@ -1059,7 +1046,7 @@ public class GameController : MonoBehaviour
       countDownTick_04 = false;
       countDownTick_05 = false;
       countDownTick_06 = false;
-      continueGameStart = 0f;
+      continueGameElapsed = 0f;
       lostFocus = false;
       UpdateShipStats();
     }
@@ -1262,7 +1249,7 @@ public class GameController : MonoBehaviour
     if (gameStarted)
     {
       continueGame = false;
-      continueGameStart = 0f;
+      continueGameElapsed = 0f;
     }
     else
     {
@@ -1389,7 +1376,7 @@ public class GameController : MonoBehaviour
       countDownTick_05 = false;
       countDownTick_06 = false;
       continueGame = true;
-      continueGameStart = 0f;
+      continueGameElapsed = 0f;
 
       if (coinContinueCount > 0)
       {
@@ -1444,7 +1431,7 @@ public class GameController : MonoBehaviour
   public void ResumePause()
   {
     closePause = true;
-    closePauseStart = 0f;
+    closePauseElapsed = 0f;
     ResumeUI.SetActive(true);
     DataManagementScript.DMS_Instance.SetKeychainValue("CoinValue", MetaPlayerVaribles.metaCoins.ToString());
     CloudOnce.CloudVariables.CoinValue = MetaPlayerVaribles.metaCoins;
@@ -1481,7 +1468,7 @@ public class GameController : MonoBehaviour
     gameAddCoinsButton.SetActive(false);
     Time.timeScale = 1;
     SFXController.sfxManager.GetComponent<SFXController>().PlayExplosion();
-    continueGameStart = 0;
+    continueGameElapsed = 0;
     StartCoroutine(CountdownToReset());
   }
   private void RestartButtonClicked()
@@ -1599,12 +1586,12 @@ public class GameController : MonoBehaviour
     {
       // Picks two different rings from orbitRadii for crystals and coins.
       int crystalRingRND = Random.Range(0, orbitRadii.Length);
-      int rockyRingRND = Random.Range(0, orbitRadii.Length);
+      int coinRingRND = Random.Range(0, orbitRadii.Length);
       // The coins use a different ring from the crystals, so the two never overlap. This needs at
       // least two radii in orbitRadii, or the loop never ends.
-      while (crystalRingRND == rockyRingRND)
+      while (crystalRingRND == coinRingRND)
       {
-        rockyRingRND = Random.Range(0, orbitRadii.Length);
+        coinRingRND = Random.Range(0, orbitRadii.Length);
       }
 
       float radius = orbitRadii[crystalRingRND];
@@ -1640,7 +1627,7 @@ public class GameController : MonoBehaviour
       // SPAWN COINS
       if (crystalRND >= 0.6)
       {
-        radius = orbitRadii[rockyRingRND];
+        radius = orbitRadii[coinRingRND];
         x_Angle = Random.value * 360;
         int randomCoins = Random.Range(2, 6);
         for (int i = 0; i < randomCoins; i++)
@@ -1648,7 +1635,7 @@ public class GameController : MonoBehaviour
           pos.x = center.x + radius * Mathf.Sin(x_Angle * Mathf.Deg2Rad); // Mathf.Deg2Rad = PI/180  (clockwise movement if pos is added instead of subtracted)
           pos.y = center.y + radius * Mathf.Cos(x_Angle * Mathf.Deg2Rad);
           pos.z = center.z;
-          GameObject newCrystal = Instantiate(coinPickup, pos, Quaternion.Euler(90f, 90f, 0f));
+          GameObject newCoin = Instantiate(coinPickup, pos, Quaternion.Euler(90f, 90f, 0f));
           // Coins are spaced 15 degrees apart along the ring, 2 to 5 coins in all.
           x_Angle += 15f;
         }
@@ -1663,7 +1650,7 @@ public class GameController : MonoBehaviour
         shieldPos.x = center.x + radius * Mathf.Sin((x_Angle + 85) * Mathf.Deg2Rad); // Mathf.Deg2Rad = PI/180  (clockwise movement if pos is added instead of subtracted)
         shieldPos.y = center.y + radius * Mathf.Cos((x_Angle + 85) * Mathf.Deg2Rad);
         shieldPos.z = center.z;
-        GameObject newCrystal = Instantiate(shieldPickup, shieldPos, Quaternion.Euler(new Vector3(-90, 0, 0)));
+        GameObject newShield = Instantiate(shieldPickup, shieldPos, Quaternion.Euler(new Vector3(-90, 0, 0)));
       }
 
       // Balance generation chance
@@ -1686,18 +1673,18 @@ public class GameController : MonoBehaviour
     {
       nextFire = Time.time + fireRate;
       animateWeaponActive = true;
-      Vector3 usePlayerShipLoc = new Vector3(0f, 0f, 0);
+      Vector3 shotEuler = new Vector3(0f, 0f, 0);
       // Roll z rounds to 0 or not depending on the ship's facing, and pitch x is mirrored so the
       // shot leaves along the ship's heading.
       if (Mathf.Round(playerRocketMaster.transform.rotation.eulerAngles.z) == 0)
       {
-        usePlayerShipLoc = new Vector3(0f, 0f, playerRocketMaster.transform.rotation.eulerAngles.x);
+        shotEuler = new Vector3(0f, 0f, playerRocketMaster.transform.rotation.eulerAngles.x);
       }
       else
       {
-        usePlayerShipLoc = new Vector3(0f, 0f, 180f - playerRocketMaster.transform.rotation.eulerAngles.x);
+        shotEuler = new Vector3(0f, 0f, 180f - playerRocketMaster.transform.rotation.eulerAngles.x);
       }
-      GameObject laserShot = Instantiate(shot, playerRocketMaster.transform.position, Quaternion.Euler(usePlayerShipLoc));
+      GameObject laserShot = Instantiate(shot, playerRocketMaster.transform.position, Quaternion.Euler(shotEuler));
       SFXController.sfxManager.GetComponent<SFXController>().PlayLaser();
     }
   }
@@ -2005,7 +1992,7 @@ public class GameController : MonoBehaviour
       CloudOnce.CloudVariables.CoinValue = MetaPlayerVaribles.metaCoins;
       coinText.text = MetaPlayerVaribles.metaCoins.ToString();
       continueGame = false;
-      continueGameStart = 0f;
+      continueGameElapsed = 0f;
 
 
       fuelBar.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.GetComponent<Image>().color = new Vector4(0, 0.824f, 0.824f, 1);
@@ -2067,7 +2054,7 @@ public class GameController : MonoBehaviour
       // A continue goes through the same 3-second resume countdown as unpausing, and
       // ResumeFromContinue brings the game back.
       continueGameResume = true;
-      closePauseStart = 0;
+      closePauseElapsed = 0;
 
       continueDialog.SetActive(false);
       gameplaySummary.SetActive(false);
@@ -2118,7 +2105,7 @@ public class GameController : MonoBehaviour
         Debug.Log("The ad was successfully shown.");
 
         // reset fuel
-        continueGameStart = 0f;
+        continueGameElapsed = 0f;
 
         fuelBar.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.GetComponent<Image>().color = new Vector4(0, 0.824f, 0.824f, 1);
         fuelBar.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.transform.GetChild(0).GetComponent<Image>().color = new Vector4(0.1f, 1, 1, 1);
@@ -2176,7 +2163,7 @@ public class GameController : MonoBehaviour
         countDownTick_03 = false;
         countDownTick_04 = false;
         continueGameResume = true;
-        closePauseStart = 0;
+        closePauseElapsed = 0;
 
         continueDialog.SetActive(false);
         gameplaySummary.SetActive(false);

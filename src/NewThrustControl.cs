@@ -92,10 +92,10 @@ public class NewThrustControl : MonoBehaviour, IPointerDownHandler, IDragHandler
         float dragUI = Vector2.Distance(currentPosition, origin);
 
         // Calculate screen height to set to baseline at 
-        float sizeOfCanvas = Screen.height;
+        float screenHeight = Screen.height;
         
         // Scale the ui to the screen height and display size
-        uiTurnAnchor.transform.GetChild(0).gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(1f, dragUI * (768f / sizeOfCanvas) - (60));
+        uiTurnAnchor.transform.GetChild(0).gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(1f, dragUI * (768f / screenHeight) - (60));
 
         if (turnDir == 1)
         {
@@ -164,8 +164,7 @@ public class NewThrustControl : MonoBehaviour, IPointerDownHandler, IDragHandler
         if (data.pointerId == pointerID)
         {
             currentPosition = data.position;
-            Vector2 currentDirection = currentPosition - origin;
-            direction = currentDirection;
+            direction = currentPosition - origin;
 
             // When the x-value of the drag is greater or less than 30, apply a constant rotation to the match
             // the direction of the drag at a speed determined by the player's input angle at a multiplier set

@@ -174,8 +174,8 @@ public class PlayerController : MonoBehaviour
             float velocity = ((GlobalShipStats.shipVelLevel - 1) * 5f) + GlobalShipStats.shipVelocityInOrbit; //get planet orbit velocity from global ship stats
 
             // ROTATE TOWARD FORWARD OR BACKWARD //
-            Vector3 relScreenPos = center.transform.position - transform.position;//this is the planet
-            Vector3 myEuler = Quaternion.LookRotation(relScreenPos).eulerAngles;
+            Vector3 toPlanet = center.transform.position - transform.position;//this is the planet
+            Vector3 myEuler = Quaternion.LookRotation(toPlanet).eulerAngles;
             if (TutorialUI.activeInHierarchy == false)
             {
                 if (rotation_360_CountComplete == false || rotation_720_CountComplete == false || rotation_1080_CountComplete == false)
@@ -411,8 +411,8 @@ public class PlayerController : MonoBehaviour
             // Vector3.forward works in.
             transform.position = new Vector3(transform.position.x, transform.position.y, 0f);
 
-            Vector3 relScreenPos = other.transform.position - transform.position;//this is the planet
-            Vector3 myEuler = Quaternion.LookRotation(relScreenPos).eulerAngles;
+            Vector3 toPlanet = other.transform.position - transform.position;//this is the planet
+            Vector3 myEuler = Quaternion.LookRotation(toPlanet).eulerAngles;
             // Seeds the lap counter from the entry angle so the first step does not add a spurious
             // jump.
             rotationPrevious = Mathf.Abs(myEuler.x);
@@ -740,8 +740,8 @@ public class PlayerController : MonoBehaviour
         }
         DailyQuestController.Instance.CrashIntoPlanet(orbitPlanet.transform.GetChild(1).gameObject);
         GameController.killedByDeathbox = true;
-        GameController crash = (GameController)gameController.GetComponent(typeof(GameController));
-        crash.GameOver();
+        GameController controlScript = (GameController)gameController.GetComponent(typeof(GameController));
+        controlScript.GameOver();
     }
 
     void GrantShield()

@@ -55,7 +55,7 @@ public class TutorialController : MonoBehaviour
 	Vector3 lerpStart;
 	Vector3 lerpDest;
 
-	private bool stopTime;
+	private bool holdRocket;
 
 	private float rotatedY;
 
@@ -68,7 +68,7 @@ public class TutorialController : MonoBehaviour
 	private Image countdownCircle;
 	private Text countdownText;
 
-	private float closeTutorialStart;
+	private float closeTutorialElapsed;
 	private bool closeTutorial;
 
 	private bool countDownTick_01;
@@ -123,7 +123,7 @@ public class TutorialController : MonoBehaviour
     private void Update()
     {
 		//Hold the rocket in place during the space tutorial
-		if (stopTime) {
+		if (holdRocket) {
 			rocketMaster.transform.position = rocketPos;
 		}
 			
@@ -134,11 +134,11 @@ public class TutorialController : MonoBehaviour
 				// from the background cannot jump the countdown forward. While focus is lost the
 				// countdown does not advance at all.
 				if (Time.unscaledDeltaTime < 0.2f) {
-					closeTutorialStart += Time.unscaledDeltaTime;
+					closeTutorialElapsed += Time.unscaledDeltaTime;
 				}
 			}
 					
-			if (closeTutorialStart < 1.0f) {
+			if (closeTutorialElapsed < 1.0f) {
 				if (!countDownTick_01) {
 					countDownTick_01 = true;
 					SFXController.sfxManager.GetComponent<SFXController> ().PlayUIButtonClick ();
@@ -146,30 +146,30 @@ public class TutorialController : MonoBehaviour
 				countdownCircle.fillClockwise = false;
 				// The ring drains counter-clockwise during "3". At 0.3 s the fill is 0.7; during
 				// "2" it refills clockwise from 0.
-				countdownCircle.fillAmount = 1 - closeTutorialStart;
+				countdownCircle.fillAmount = 1 - closeTutorialElapsed;
 				countdownText.text = "3";
 			}
-			if (closeTutorialStart >= 1.0f && closeTutorialStart < 2.0f) {
+			if (closeTutorialElapsed >= 1.0f && closeTutorialElapsed < 2.0f) {
 				if (!countDownTick_02) {
 					countDownTick_02 = true;
 					SFXController.sfxManager.GetComponent<SFXController> ().PlayUIButtonClick ();
 				}
 				countdownCircle.fillClockwise = true;
-				countdownCircle.fillAmount = closeTutorialStart - 1.0f;
+				countdownCircle.fillAmount = closeTutorialElapsed - 1.0f;
 				countdownText.text = "2";
 			}
-			if (closeTutorialStart >= 2.0f && closeTutorialStart < 3.0f) {
+			if (closeTutorialElapsed >= 2.0f && closeTutorialElapsed < 3.0f) {
 				if (!countDownTick_03) {
 					countDownTick_03 = true;
 					SFXController.sfxManager.GetComponent<SFXController> ().PlayUIButtonClick ();
 				}
 				countdownCircle.fillClockwise = false;
-				countdownCircle.fillAmount = 3 - closeTutorialStart;
+				countdownCircle.fillAmount = 3 - closeTutorialElapsed;
 				countdownText.text = "1";
 			}
 			// The test is strict, so a value of exactly 3.0 matches no branch and the finish
 			// happens on the next frame.
-			if (closeTutorialStart > 3.0f) {
+			if (closeTutorialElapsed > 3.0f) {
 				if (!countDownTick_04) {
 					countDownTick_04 = true;
 					SFXController.sfxManager.GetComponent<SFXController> ().PlayUIButtonClick ();
@@ -403,7 +403,7 @@ public class TutorialController : MonoBehaviour
 					moveOutGo = true;
 					// The rocket hold is released and the flag is cleared before EjectOrbit, so
 					// the rocket can leave orbit and the space tutorial's caption setup can run.
-					stopTime = false;
+					holdRocket = false;
 					textSetup = false;
 					SFXController.sfxManager.GetComponent<SFXController> ().PlayUIButtonClick ();
 					PlayerController scriptController = (PlayerController)rocketMaster.GetComponent(typeof(PlayerController));
@@ -444,10 +444,10 @@ public class TutorialController : MonoBehaviour
 			}
 
 			// The rocket position is snapshotted once. Update then rewrites it every frame while
-			// stopTime is true, holding the rocket still.
+			// holdRocket is true, holding the rocket still.
 			if ((_CurrentTime - _LerpStartTime) > 0.0f && (_CurrentTime - _LerpStartTime) < 0.5f) {
-				if (!stopTime) {
-					stopTime = true;
+				if (!holdRocket) {
+					holdRocket = true;
 					rocketPos = rocketMaster.transform.position;
 
 				}
@@ -801,7 +801,7 @@ public class TutorialController : MonoBehaviour
 		startOrbitTutorial = false;
 		startSpaceTutorial = false;
 
-		stopTime = false;
+		holdRocket = false;
 
 		_LerpStartTime = 0.0f;
 		textSetup = false;
@@ -811,14 +811,14 @@ public class TutorialController : MonoBehaviour
 
 		endTutorialButton.transform.GetChild (0).gameObject.GetComponent<Text> ().text = "SKIP TUTORIAL";
 
-		stopTime = false;
+		holdRocket = false;
 
 		rotatedY = 0.0f;
 
 		origin = new Vector3 (0.0f, 50.0f, 0.0f);
 
 		// The countdown clock is cleared so a later close counts down from 3 again.
-		closeTutorialStart = 0.0f;
+		closeTutorialElapsed = 0.0f;
 	}
 
 }
