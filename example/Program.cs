@@ -30,7 +30,7 @@ public static class Program
     }
 }
 
-// The typed commands of ../shared/DESIGN.md ("The host"); tests drive the scene through them too.
+// The typed commands of the README ("Start"); tests drive the scene through them too.
 public static class Commands
 {
     private static readonly HashSet<GameObject> dragging = new HashSet<GameObject>();

@@ -1,7 +1,7 @@
 // The host's scene: builds in code every object, name, tag, child order, component and public
-// field the scripts need (../shared/SCENE.md), registers the prefabs and the Resources, with blank
-// placeholders for art, sound and video. Objects are created in the order that gives the Start
-// order the scripts need.
+// field the scripts need, registers the prefabs and the Resources, with blank placeholders for
+// art, sound and video. Objects are created in the order that gives the Start order the scripts
+// need.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -228,12 +228,12 @@ public static partial class Scene
         Transform c = mainCanvas;
 
         // Load screen: fades out once the data is loaded; the intro video plays on its RawImage.
-        GameObject video = Ui("IntroVideo", c, 0f, 0f, 1152f, 2048f);
+        GameObject video = Ui("IntroVideo", c, 0f, 0f, Screen.width, Screen.height);
         IntroVideoController intro = Add<IntroVideoController>(video);
         Add<UnityEngine.Video.VideoPlayer>(video);
-        intro.image = Add<RawImage>(Ui("IntroVideoImage", video.transform, 0f, 0f, 1152f, 2048f));
+        intro.image = Add<RawImage>(Ui("IntroVideoImage", video.transform, 0f, 0f, Screen.width, Screen.height));
         intro.titleLogo = Img("TitleLogo", video.transform);
-        GameObject load = Ui("LoadScreen", c, 0f, 0f, 1152f, 2048f);
+        GameObject load = Ui("LoadScreen", c, 0f, 0f, Screen.width, Screen.height);
         Add<Image>(load);
         LoadScreenFade fade = Add<LoadScreenFade>(load);
         fade.loadDelayTime = 2f;
@@ -272,7 +272,7 @@ public static partial class Scene
         Btn("PauseButton", c, 480f, 800f, "II");
         GameObject addCoins = Btn("GameAddCoinsButton", c, 420f, 860f, "+").gameObject;
 
-        turnControlUI = Ui("TurnControlUI", c, 0f, -200f, 1152f, 1600f);
+        turnControlUI = Ui("TurnControlUI", c, 0f, -200f, Screen.width, 1600f);
         Add<Image>(turnControlUI);
         NewThrustControl thrust = Add<NewThrustControl>(turnControlUI);
         uiShipRotate = Img("UIShipRotate", c, 0f, 0f, 100f, 100f, false).gameObject;
@@ -288,7 +288,7 @@ public static partial class Scene
             GameObject b = Img(side, c, side == "LeftButton" ? -450f : 450f, -900f, 200f, 200f).gameObject;
             Add<ThrustControl>(b).RocketMaster = rocketMaster;
         }
-        GameObject orbit = Ui("OrbitControlUI", c, 0f, -200f, 1152f, 1600f);
+        GameObject orbit = Ui("OrbitControlUI", c, 0f, -200f, Screen.width, 1600f);
         Add<Image>(orbit);
         Add<NewOrbitControl>(orbit).rocket = rocketMaster;
         ejectButton = Btn("EjectButton", c, 0f, -850f, "EJECT").gameObject;
@@ -309,8 +309,8 @@ public static partial class Scene
         Img("ResumeHeader", c, 0f, 300f, 600f, 100f);
 
         // Game over: [3] is the ship stats group toggled by the debrief.
-        GameObject over = Ui("GameOverUI", c, 0f, 0f, 1152f, 2048f);
-        Img("GameOverBG", over.transform, 0f, 0f, 1152f, 2048f);
+        GameObject over = Ui("GameOverUI", c, 0f, 0f, Screen.width, Screen.height);
+        Img("GameOverBG", over.transform, 0f, 0f, Screen.width, Screen.height);
         GameObject summary = Ui("GameplaySummary", over.transform, 0f, 500f, 1000f, 300f);
         Add<TMPro.TextMeshProUGUI>(Ui("GameOverCountText", summary.transform, 0f, 60f, 300f, 100f)).text = "0";
         Label("CoinsCollectedText", summary.transform, "0", 0f, -60f);

@@ -100,7 +100,7 @@ public static partial class Scene
 
         // Quest completion screen, child order fixed by DailyQuestController.
         GameObject questDone = Full(Ui("DailyQuestCompleteUI", mainCanvas, active: false));
-        Img("DailyQuestCompleteDarken", questDone.transform, 0f, 0f, 1152f, 2048f);
+        Img("DailyQuestCompleteDarken", questDone.transform, 0f, 0f, Screen.width, Screen.height);
         Img("DailyQuestCompleteFrame", questDone.transform, 0f, 0f, 1000f, 1200f);
         Img("DailyQuestCompleteHeader", questDone.transform, 0f, 500f, 1000f, 200f);
         Label("DailyQuestCompleteHeaderText", questDone.transform, "QUEST COMPLETE", 0f, 500f);
@@ -135,7 +135,7 @@ public static partial class Scene
         // Tutorial, inactive until Play opens it; [0] is the darken overlay.
         GameObject tutorial = Full(Ui("TutorialUI", mainCanvas, active: false));
         tutorialUI = tutorial;
-        Img("TutorialDarken", tutorial.transform, 0f, 0f, 1152f, 2048f, false).color = new Color(0f, 0f, 0f, 0.8f);
+        Img("TutorialDarken", tutorial.transform, 0f, 0f, Screen.width, Screen.height, false).color = new Color(0f, 0f, 0f, 0.8f);
         TutorialController tut = Add<TutorialController>(tutorial);
         tut.rocketMaster = rocketMaster;
         tut.deathbox = deathBox.gameObject;

@@ -2,7 +2,7 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
-// Job 13: achievements.
+// Achievements.
 public class AchievementTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 8 (bosses): a Crabship and a UFO shot down from the host's scene with taps on the turn
+// Bosses: a Crabship and a UFO shot down from the host's scene with taps on the turn
 // control, then the rules the fights rest on.
 public class BossTests
 {
@@ -63,19 +63,19 @@ public class BossTests
         {
             GameObject boss = Boss();
             watch(boss);
-            float a = Heading();
-            float wanted = Mathf.Clamp((Aim(boss) - Scene.rocketMaster.transform.position.x) * 30f, -25f, 25f);
-            if (Mathf.Abs(a) < 26f && t - lastShot >= 0.5f)
+            float heading = Heading();
+            float wantedHeading = Mathf.Clamp((Aim(boss) - Scene.rocketMaster.transform.position.x) * 30f, -25f, 25f);
+            if (Mathf.Abs(heading) < 26f && t - lastShot >= 0.5f)
             {
                 TestScene.Run("drag TurnControlUI 576 400", "up TurnControlUI 576 400", "down TurnControlUI 576 400");
                 turn = 0;
                 lastShot = t;
             }
-            int want = a < wanted - 4f ? 1 : a > wanted + 4f ? -1 : 0;
-            if (want != turn)
+            int wantedTurn = heading < wantedHeading - 4f ? 1 : heading > wantedHeading + 4f ? -1 : 0;
+            if (wantedTurn != turn)
             {
-                TestScene.Run("drag TurnControlUI " + (576 + 100 * want) + " 400");
-                turn = want;
+                TestScene.Run("drag TurnControlUI " + (576 + 100 * wantedTurn) + " 400");
+                turn = wantedTurn;
             }
             TestScene.Run("wait 0.1");
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 15/18 rules: keychain entries are "timestamp;value", ship values go by ship name and stat.
+// Saved-data rules: keychain entries are "timestamp;value", ship values go by ship name and stat.
 public class DataTests
 {
     private static DataManagementScript LoadDataManager()

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
 
-// Job 20: explosions push the wreck's debris, which fades and is removed; pickups and asteroids
+// Effects: explosions push the wreck's debris, which fades and is removed; pickups and asteroids
 // spin; the intro video fades in and out.
 public class EffectsTests
 {

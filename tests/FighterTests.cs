@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 7 (enemy fighters): the fighter a space station carries, through the host's scene.
+// Enemy fighters: the fighter a space station carries, through the host's scene.
 public class FighterTests
 {
     // Plays seed 6 to the planet before a space station (its fighter already in the station
@@ -46,7 +46,7 @@ public class FighterTests
             TestScene.Run("wait 0.1");
         }
         Assert.False(fighter.inOrbit);
-        Assert.True(PlayerController.inOrbit == false);
+        Assert.False(PlayerController.inOrbit);
         float before = Vector3.Distance(fighter.transform.position, Scene.rocketMaster.transform.position);
         TestScene.Run("wait 0.5");
         Assert.True(Vector3.Distance(fighter.transform.position, Scene.rocketMaster.transform.position) < before);

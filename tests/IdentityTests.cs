@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 using GCIdentityPlugin;
 using Xunit;
 
-// Job 21: the Game Center identity plug-in reaches the native stand-in loaded for "__Internal".
+// The Game Center identity plug-in reaches the native stand-in loaded for "__Internal".
 public class IdentityTests
 {
     [DllImport(UnityEngine.NativeInternal.LibraryFile)]

@@ -2,7 +2,7 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 (launch to the title screen) and 18 (saved data kept in the data folder).
+// Launch to the title screen, and saved data kept in the data folder.
 public class LaunchTests
 {
     private static void AssertTitleScreen()

@@ -53,7 +53,7 @@ internal static class Menus
     }
 }
 
-// Jobs 11 (settings and credits), 15 (ship) and 16 (leaderboard).
+// Settings and credits, the ship, and the leaderboard.
 public class MenuTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 12: daily quests.
+// Daily quests.
 public class QuestTests
 {
     private static string Today()

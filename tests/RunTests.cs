@@ -2,8 +2,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2 (a run), 3 (fuel), 4 (pickups), 5 (weapon), 6 (hazards), 9 (game over and continue),
-// 10 (pause), and the rules they rest on.
+// A run, fuel, pickups, the weapon, hazards, game over and continue, pause, and the rules they
+// rest on.
 public class RunTests
 {
     private static GameController Game

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 19: effects play on their sources at the player's effects volume; the music follows the
+// Sound: effects play on their sources at the player's effects volume; the music follows the
 // volumes and switches snapshots with a run.
 public class SoundTests
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// Job 14: the coin store and the billing stand-in.
+// The coin store and the billing stand-in.
 public class StoreTests
 {
     private static readonly string[] Letters = { "A", "B", "C", "D", "E" };

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 17: the tutorial.
+// The tutorial.
 public class TutorialTests
 {
     // A fresh install (TutorialSkip 0) that presses Play.

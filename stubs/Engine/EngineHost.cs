@@ -110,12 +110,12 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> SceneObjects()
         {
-            var stack = new List<GameObject>();
+            var objects = new List<GameObject>();
             foreach (GameObject root in roots.ToArray())
             {
-                Collect(root, stack);
+                Collect(root, objects);
             }
-            return stack;
+            return objects;
         }
 
         private static void Collect(GameObject go, List<GameObject> list)

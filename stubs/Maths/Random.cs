@@ -63,8 +63,7 @@ namespace UnityEngine
         // Random float in [minInclusive, maxInclusive].
         public static float Range(float minInclusive, float maxInclusive)
         {
-            float t = value;
-            return minInclusive + (maxInclusive - minInclusive) * t;
+            return minInclusive + (maxInclusive - minInclusive) * value;
         }
 
         // Random int in [minInclusive, maxExclusive); returns minInclusive when maxExclusive <= minInclusive.
